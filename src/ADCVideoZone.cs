@@ -1,12 +1,5 @@
 using UnityEngine;
 
-public enum ADCVideoZoneType 
-{
-	ADCVZ_Normal,
-	ADCVZ_Incentivized,
-	ADCVZ_Both
-}
-
 /// <summary>
 /// Pairs an AdColony zone id with the kind of videos that zone serves.
 /// </summary>

@@ -136,7 +136,7 @@ public class GodsBehaviour : MonoBehaviour
 
         GameStates estado = GameController.controllerScript.GetGameState();
 
-        if (Input.GetMouseButtonDown(0) && estado == GameStates.GAMEPLAY )
+        if (Input.GetMouseButtonDown(0) && estado == GameStates.INGAME )
         {
 
 

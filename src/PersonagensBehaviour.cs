@@ -60,7 +60,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 	[HideInInspector] public int indiceSom = 0;
 	[HideInInspector] public bool movendoAnimado = false;
 
-	public void Start()
+	public void Awake()
 	{
 		globalController = FindObjectOfType(typeof(GameGlobals)) as GameGlobals;
 		anim_Controller = gameObject.GetComponent<Animator>();
@@ -74,6 +74,11 @@ public class PersonagensBehaviour : MonoBehaviour {
 		boolAnimacaoVoltar = false;
 		inicioCont = false;
 		deveFundir = false;
+		DeadMiner = gameController.deadMiners;
+	}
+
+	public void Start()
+	{
 		Inicializar(levelInicial);
 		tocando = false;
 		VoltarVolumeInicial();
@@ -87,6 +92,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 	/// </summary>
 	public void Inicializar(int level)
 	{
+		SetLevelInicial(level);
 		pc = PersonagensContainer.CarregarPersonagem(gameController.GetCaminhoXml());
 		this.level = level;
 		// A level above the best seen so far unlocks a new miner in the shop before the stats are
@@ -343,9 +349,9 @@ public class PersonagensBehaviour : MonoBehaviour {
 		int _cenario_Permitido = UIBehaviour.uiController.GetCenarioPermitido(false,level);
 		if (_cenario_Atual == _cenario_Permitido) {
 			GameStates estados = gameController.GetGameState();
-			// && binds tighter than ||, so the scene-move check applies only to the GAME state;
+			// && binds tighter than ||, so the scene-move check applies only to the INGAME state;
 			// the shop, popup and menu states walk even while the scene moves.
-			if (!gameController.GetMovendoCenario() && estados == GameStates.GAME || estados == GameStates.LOJA_PERSONAGENS || estados == GameStates.POPUPS || estados == GameStates.LOJA_UPGRADES || estados == GameStates.MENU) {
+			if (!gameController.GetMovendoCenario() && estados == GameStates.INGAME || estados == GameStates.LOJA_PERSONAGENS || estados == GameStates.POPUPS || estados == GameStates.LOJA_UPGRADES || estados == GameStates.MENU) {
 				AnimarAndando(true);
 				float _velocidadeVolta = this.velocidadeVolta * Time.deltaTime;
 				myTransform.position = Vector3.MoveTowards(myTransform.position, vetorVolta,_velocidadeVolta);
@@ -822,7 +828,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 	/// </summary>
 	public IEnumerator AguardaINGAMEparaConquista(int indice){
 		yield return new WaitForSeconds(0.6f);
-		while(GameController.controllerScript.GetGameState() != GameStates.GAME){
+		while(GameController.controllerScript.GetGameState() != GameStates.INGAME){
 			yield return 0;
 		}
 		AchievementsManager.instance.EntregaConquistaFeita(indice);

@@ -154,7 +154,7 @@ public class UIBehaviour : MonoBehaviour {
     // LOOP
     private void Update () {
         // ATUALIZA CENARIO SE TIROU ALGO DO LUGAR
-        if(novoCenario && gameController.GetGameState() == GameController.GameStates.normal) {
+        if(novoCenario && gameController.GetGameState() == GameStates.INGAME) {
             novoCenario = false;
             // The supreme being popup only appears when the new scene is the one at index 3 and
             // the universe has not been recreated.
@@ -555,12 +555,12 @@ public class UIBehaviour : MonoBehaviour {
 
     // SOBE CENÁRIO
     public void SobeCenario() {
-        if(!gameController.GetMovendoCenario() && gameController.GetGameState() == GameController.GameStates.normal)
+        if(!gameController.GetMovendoCenario() && gameController.GetGameState() == GameStates.INGAME)
             gameController.MudaCenario(true);
     }
     // DESCE CENÁRIO
     public void DesceCenario() {
-            if(!gameController.GetMovendoCenario() && gameController.GetGameState() == GameController.GameStates.normal)
+            if(!gameController.GetMovendoCenario() && gameController.GetGameState() == GameStates.INGAME)
                 gameController.MudaCenario(false);
     }
 

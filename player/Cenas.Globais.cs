@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Cenas
+{
+	public static GameGlobals globais;
+
+	/// <summary>
+	/// GameGlobals, created last: its Start loads the save and needs every other singleton to have
+	/// started (Unity's Script Execution Order, a project setting, ran it last).
+	/// </summary>
+	static void MainGlobais()
+	{
+		globais = Obj("GameGlobals").AddComponent<GameGlobals>();
+		globais.listaPool = pools;
+		globais.tempoMaximo = 1f;
+	}
+}

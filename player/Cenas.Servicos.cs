@@ -1,0 +1,9 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Cenas
+{
+	static void MainServicos()
+	{
+	}
+}

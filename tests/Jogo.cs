@@ -1,0 +1,37 @@
+using System;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game for a test as the player does, in a new data folder: the engine stand-in is
+/// one per process, so the tests run one at a time.
+/// </summary>
+public static class Jogo
+{
+	public static string Pasta;
+
+	public static void Novo(string cena = "Main", SystemLanguage lingua = SystemLanguage.Portuguese)
+	{
+		Pasta = Path.Combine(Path.GetTempPath(), "jogo-teste-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Pasta);
+		Reabrir(cena, lingua);
+	}
+
+	/// <summary>Starts again on the same data folder, as a restarted player would.</summary>
+	public static void Reabrir(string cena = "Main", SystemLanguage lingua = SystemLanguage.Portuguese)
+	{
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		Host.Log = null;
+		LoopbackInternet.Ligar();
+		Cenas.Registrar();
+		Host.Reset(Pasta, lingua);
+		Host.LoadScene(cena);
+		Host.Frame();
+	}
+
+	public static void Comando(string linha) => Program.Comando(linha.Split(' '));
+}
