@@ -91,7 +91,14 @@ public static class Program
 
 	static bool Bate(Component x, string nome) => x.name == nome || Caminho(x.transform).EndsWith("/" + nome);
 
-	public static string Caminho(Transform t) => t.parent == null ? t.name : Caminho(t.parent) + "/" + t.name;
+	/// <summary>The object's path; a name that siblings share gets "#n", its place among them.</summary>
+	public static string Caminho(Transform t)
+	{
+		if (t.parent == null) return t.name;
+		int n = 0, k = 0;
+		foreach (Transform irmao in t.parent) if (irmao.name == t.name) { if (irmao == t) k = n; n++; }
+		return Caminho(t.parent) + "/" + t.name + (n > 1 ? "#" + k : "");
+	}
 
 	static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0:0.00} {1:0.00}", v.x, v.y);
 

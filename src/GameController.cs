@@ -79,7 +79,7 @@ public class GameController : MonoBehaviour
 
 	private float offsetDistanciaFloat = 0.15f;
 
-	private GameStates gameStates = GameStates.MENU;
+	private GameStates gameStates = GameStates.INGAME;
 
 	private bool colidiuPersonagem = false;
 

@@ -90,6 +90,7 @@ namespace UnityEngine
 			loading = true;
 			try { scenes[name](); }
 			finally { loading = false; }
+			foreach (MonoBehaviour m in monos) Serializados(m);
 			foreach (GameObject g in objects.ToList())
 				if (g.activeInHierarchy && !IsAsset(g))
 					foreach (Component c in g.components.ToList()) if (c is MonoBehaviour m) Wake(m);
@@ -397,6 +398,18 @@ namespace UnityEngine
 			for (Type x = t; x != null && x != typeof(Object); x = x.BaseType)
 				foreach (FieldInfo f in x.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					yield return f;
+		}
+
+		/// <summary>Unity never leaves a serialised string, array or list null: it stores an empty one.</summary>
+		static void Serializados(MonoBehaviour m)
+		{
+			foreach (FieldInfo f in Fields(m.GetType()))
+			{
+				if (f.DeclaringType.Assembly == typeof(Object).Assembly || !(f.IsPublic || f.IsDefined(typeof(SerializeField))) || f.IsNotSerialized || f.IsInitOnly || f.GetValue(m) != null) continue;
+				if (f.FieldType == typeof(string)) f.SetValue(m, "");
+				else if (f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1) f.SetValue(m, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+				else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(m, Activator.CreateInstance(f.FieldType));
+			}
 		}
 
 		/// <summary>Copies what Unity serialises (public and [SerializeField] fields), arrays and lists copied.</summary>

@@ -73,13 +73,14 @@ namespace UnityEngine
 		{
 			Vector3 p = transform.position;
 			float h = orthographicSize, w = h * aspect;
-			return new Vector3(p.x + (s.x / Screen.width * 2f - 1f) * w, p.y + (s.y / Screen.height * 2f - 1f) * h, p.z + s.z);
+			float vx = (s.x - rect.x * Screen.width) / (rect.width * Screen.width), vy = (s.y - rect.y * Screen.height) / (rect.height * Screen.height);
+			return new Vector3(p.x + (vx * 2f - 1f) * w, p.y + (vy * 2f - 1f) * h, p.z + s.z);
 		}
 		public Vector3 WorldToScreenPoint(Vector3 v)
 		{
 			Vector3 p = transform.position;
 			float h = orthographicSize, w = h * aspect;
-			return new Vector3(((v.x - p.x) / w + 1f) / 2f * Screen.width, ((v.y - p.y) / h + 1f) / 2f * Screen.height, v.z - p.z);
+			return new Vector3((((v.x - p.x) / w + 1f) / 2f * rect.width + rect.x) * Screen.width, (((v.y - p.y) / h + 1f) / 2f * rect.height + rect.y) * Screen.height, v.z - p.z);
 		}
 	}
 
