@@ -33,5 +33,16 @@ public static class Jogo
 		Host.Frame();
 	}
 
+	/// <summary>A new game past its first tutorial run: the male miners are chosen and the tutorial's end
+	/// step (18, which unlocks every HUD button) is run, as a player who finished it would have.</summary>
+	public static void SemTutorial()
+	{
+		Novo();
+		Host.Run(1);
+		Comando("click SexoMasculino");
+		TutorialManager.instance.ConfirmaTuto(17);
+		Host.Run(1);
+	}
+
 	public static void Comando(string linha) => Program.Comando(linha.Split(' '));
 }
