@@ -32,4 +32,14 @@ public class InicioTest
 		Assert.Equal(antes + 21, GameGlobals.globalScript.GetGoldTotal());
 		Assert.Equal(" 7.0  Ouros/seg.", Cenas.ui.texto_GPS.text);
 	}
+
+	[Fact]
+	public void CameraFicaEm2Por3ComFaixasEOLayoutDesseAspectoSeMantem()
+	{
+		Jogo.Novo();
+		// UITESTE2 letterboxes the 720x1280 screen to 2:3; UITEST then reads 2:3 and keeps the layout.
+		Assert.Equal(2f / 3f, Camera.main.aspect, 3);
+		Assert.Equal(0.078f, Camera.main.rect.y, 3);
+		Assert.Equal(1f, Cenas.gc.cenariosTransform.localScale.x);
+	}
 }
