@@ -89,7 +89,7 @@ public static class Program
 	static IEnumerable<T> Clicaveis<T>() where T : Selectable =>
 		Host.Objects.Where(g => g.activeInHierarchy).Select(g => g.GetComponent<T>()).Where(x => x != null && x.enabled && x.interactable);
 
-	static bool Bate(Component x, string nome) => x.name == nome || Caminho(x.transform).EndsWith("/" + nome);
+	static bool Bate(Component x, string nome) => x.name == nome || Caminho(x.transform) == nome || Caminho(x.transform).EndsWith("/" + nome);
 
 	/// <summary>The object's path; a name that siblings share gets "#n", its place among them.</summary>
 	public static string Caminho(Transform t)
