@@ -2102,6 +2102,11 @@ public class GameController : MonoBehaviour
 		minersPoolAtual = globalsBehaviour.GetPoolIndice(cenarioAtual).transform;
 		gameStates = GameStates.INGAME;
 		DesativaTodosCenarios();
+		if (ima && imaEstavaAtivado)
+		{
+			imaAtivo = false;
+			AtivaDesativaIma();
+		}
 		globalsBehaviour.AtualizaGPS();
 	}
 
