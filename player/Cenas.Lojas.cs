@@ -95,7 +95,7 @@ public static partial class Cenas
 		string[] nomes = { "Horas Offline", "Seguranca", "Merges Fever", "Tempo Fever", "Carrinho", "Mineiros Por Cenario",
 			"Ima", "Dobrar Producao", "Trocar Sexo", "Nivel Carrinho", "Liberacao Automatica" };
 		float[][] vantagens = {
-			new float[] { 2, 3, 4, 5, 6, 8, 10, 12, 16, 24 },        // 0: offline hours paid
+			new float[] { 0, 2, 3, 4, 6, 8, 10, 12, 16, 24 },        // 0: offline hours paid (none before a purchase)
 			nada,                                                    // 1: guard card (opens Painel_Seguranca)
 			new float[] { 50, 47, 44, 41, 38, 35, 32, 30, 28, 26 },  // 2: merges to fill the power bar
 			new float[] { 7, 8, 9, 10, 11, 12, 13, 14, 15, 16 },     // 3: power fever seconds
@@ -175,10 +175,7 @@ public static partial class Cenas
 			if (i == 0) sb.segurancaUmPreco = preco;
 			Botao("Comprar", s.transform, () => sb.ComprarSeguranca(k));
 		}
-		// SegurancaBehaviour.VoltaCanvasUpgrade hides canvasUpgrades (the upgrade panel) and then
-		// reopens it, leaving the guard panel open; the button also hides the guard panel, as a
-		// second onClick entry would (see the report).
-		Botao("Voltar_Seguranca", painelSeg.transform, () => { painelSeg.SetActive(false); sb.VoltaCanvasUpgrade(); });
+		Botao("Voltar_Seguranca", painelSeg.transform, () => sb.VoltaCanvasUpgrade());
 		Botao("Fechar_Seguranca", painelSeg.transform, () => sb.FechaTudo());
 
 		// 2x production: six offers, hours and emerald prices.

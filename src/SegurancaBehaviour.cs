@@ -329,12 +329,12 @@ public class SegurancaBehaviour : MonoBehaviour
 
     public void VoltaCanvasUpgrade()
     {
-        canvasUpgrades.SetActive(false);
+        canvasCards.SetActive(false);
 		Loja_Upgrades.upgradeScript.AtivaLojaUpgrades ();
     }
 
 	public void FechaTudo(){
-		Loja_Upgrades.upgradeScript.DesativaLojaUpgrades ();
+		GameController.controllerScript.DesativaLojaUpgrades ();
 	}
     
 
