@@ -158,10 +158,9 @@ public class DuendeBehaviour : MonoBehaviour
                     if (DateTime.Compare(temp, horasDuendes[indiceDuende]) > 0)
                     {
                         TimeSpan dif = temp.Subtract(horasDuendes[indiceDuende]);
-                        // The 24-hour branch gives a negative value: 20% of GPS for each second
-                        // that the allowed window (tempoFinal plus horasPermitidas) runs past the
-                        // slot.
-                        retorno -= dif.TotalSeconds * (GPS * 0.2);
+                        // 20% of GPS for each second that the allowed window (tempoFinal plus
+                        // horasPermitidas) runs past the slot.
+                        retorno += dif.TotalSeconds * (GPS * 0.2);
                     }
                     indiceDuende += 1;
                     ResetHorasDuende();
@@ -719,6 +718,7 @@ public class DuendeBehaviour : MonoBehaviour
             if (dif.TotalMinutes < 10)
             {
                 Debug.Log("Ativou 1");
+                indiceDuende = indi + 1;
                 AtivarDuende();
             }
         }

@@ -291,6 +291,8 @@ public class EsmeraldaPepita : MonoBehaviour {
         Transform temp = DuendeBehaviour.duendeController.GetPoolDuendeIndice(sceneIndex);
 
         GameObject nova = Instantiate(pepitaPrefab) as GameObject;
+        // The clone keeps the local scale the nugget has under its anchor; give it its world size.
+        nova.transform.localScale = pepitaPrefab.transform.lossyScale;
         
             nova.transform.parent = temp;
      
@@ -373,11 +375,11 @@ public class EsmeraldaPepita : MonoBehaviour {
         {
             yield return new WaitForSeconds(20.0f);
 
-            // Within the window, a passed time triggers the prop. After the window, everything is
-            // rescheduled.
+            // Within the window, a passed time triggers the prop (none after the day's last one).
+            // After the window, everything is rescheduled.
             if (DateTime.Compare(DateTime.Now, horaRelativaEsmeralda.AddHours(24)) < 0)
             {
-                if (DateTime.Compare(DateTime.Now, horasEsmeralda[indiceEsmeralda]) > 0)
+                if (indiceEsmeralda < horasEsmeralda.Length && DateTime.Compare(DateTime.Now, horasEsmeralda[indiceEsmeralda]) > 0)
                     AtivaProp(true);
             }
             else
@@ -397,7 +399,7 @@ public class EsmeraldaPepita : MonoBehaviour {
 
             if (DateTime.Compare(DateTime.Now, horaRelativaPepita.AddHours(24)) < 0)
             {
-                if (DateTime.Compare(DateTime.Now, horasPepitas[indicePepita]) > 0)
+                if (indicePepita < horasPepitas.Length && DateTime.Compare(DateTime.Now, horasPepitas[indicePepita]) > 0)
                     AtivaProp(false);
             }
             else
@@ -456,7 +458,7 @@ public class EsmeraldaPepita : MonoBehaviour {
                 if ( 
                     (hit.collider != null))
                 {
-                    if (hit.collider.gameObject.CompareTag("PepitaProps"))
+                    if (hit.collider.gameObject.CompareTag("PepitaProps") && hit.collider.gameObject == pepitaPrefab)
                     {
      
                         GameGlobals.globalScript.AddGold(5000);

@@ -1,0 +1,142 @@
+using System;
+using System.Linq;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+public class AtoresTest
+{
+	static void Tocar(Vector3 p) =>
+		Jogo.Comando(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y));
+
+	/// <summary>Taps the elf where it walks until it leaves (a miner passing over it takes some taps).</summary>
+	static void TocarDuende()
+	{
+		for (int i = 0; i < 60 && Cenas.duende.duendePlayer.activeSelf; i++)
+			Tocar(Cenas.duende.duendePlayer.transform.position);
+	}
+
+	[Fact]
+	public void DuendeDeUmaAgendaNovaVemTiraVintePorCentoEDepoisDeEspantadoNaoVoltaNaMesmaHora()
+	{
+		Jogo.SemTutorial();
+		GameController.controllerScript.EntregaMiner(0);
+		Host.Run(1);
+		double gps = GameGlobals.globalScript.GetGPSTotal();
+		// A fresh schedule (index 0, nothing killed) whose first elf is due in 5 minutes.
+		DateTime agora = DateTime.Now;
+		Cenas.duende.SetHorasAleatorias(new[] { agora.AddMinutes(5), agora.AddHours(6), agora.AddHours(12), agora.AddHours(18) });
+		Cenas.duende.SetMatouBool(new bool[4]);
+		Cenas.duende.SetIndiceDuende(0);
+		// Coming back to the game runs the offline check, which starts the elf's 60 s polling.
+		Jogo.Comando("pause");
+		Jogo.Comando("resume");
+		Host.Run(2);
+		Assert.True(Cenas.duende.duendePlayer.activeSelf);
+		// The penalty counts from the next GPS update, here a new level-1 miner (1 gold a second).
+		GameController.controllerScript.EntregaMiner(0);
+		Host.Run(1);
+		gps += 1;
+		Assert.Equal(gps * 0.8, GameGlobals.globalScript.GetGPSTotal(), 6);
+		int vistos = MenuBehaviour.menuScript._statusDuende;
+
+		TocarDuende();
+		Host.Run(1);
+		Assert.False(Cenas.duende.duendePlayer.activeSelf);
+		Assert.Equal(gps, GameGlobals.globalScript.GetGPSTotal(), 6);
+		Assert.True(Cenas.duende.GetMatouBool()[0]);
+
+		Host.Run(125);
+		Assert.False(Cenas.duende.duendePlayer.activeSelf);
+		Assert.Equal(vistos, MenuBehaviour.menuScript._statusDuende);
+	}
+
+	[Fact]
+	public void DuendeDescontaDoBonusOfflineDepoisDeUmDiaFora()
+	{
+		Jogo.SemTutorial();
+		GameController.controllerScript.EntregaMiner(0);
+		// The first level of the offline-hours card, bought with the gold it costs.
+		GameGlobals.globalScript.AddGold(5000);
+		Cenas.cards[0].ComprarUpgrade();
+		Host.Run(2);
+		double gps = GameGlobals.globalScript.GetGPSTotal();
+		float horas = Loja_Upgrades.upgradeScript.GetHorasPermitidas();
+		Assert.True(horas > 1);
+		Jogo.Comando("pause");
+		// Away 25 h; an elf came 1 h after leaving, inside the paid hours.
+		DateTime saiu = DateTime.Now.AddHours(-25);
+		GameGlobals.globalScript.ultimoTempo = saiu;
+		Cenas.duende.SetHorasAleatorias(new[] { saiu.AddHours(1), saiu.AddHours(7), saiu.AddHours(13), saiu.AddHours(19) });
+		Cenas.duende.SetIndiceDuende(0);
+		double antes = GameGlobals.globalScript.GetGoldTotal();
+		Jogo.Comando("resume");
+		Host.Run(0.6f);
+		double pago = horas * 3600 * gps - (horas - 1) * 3600 * gps * 0.2;
+		Assert.Equal(antes + pago, GameGlobals.globalScript.GetGoldTotal(), 0);
+	}
+
+	/// <summary>Six (emeralds) or twelve (nuggets) slots of a day that began almost 24 h ago: all past
+	/// but the last, due in a moment.</summary>
+	static DateTime[] Agenda(int n, DateTime inicio, DateTime ultima)
+	{
+		DateTime[] h = new DateTime[n];
+		for (int i = 0; i < n - 1; i++) h[i] = inicio.AddHours(i + 1);
+		h[n - 1] = ultima;
+		return h;
+	}
+
+	[Fact]
+	public void EsmeraldaEPepitaVemNaHoraPagamEUmNovoDiaEAgendadoQuandoOAtualAcaba()
+	{
+		Jogo.SemTutorial();
+		DateTime agora = DateTime.Now;
+		DateTime inicio = agora.AddHours(-24).AddSeconds(8); // the day ends in 8 s
+		Cenas.props.SetHorasEsmeralda(Agenda(6, inicio, agora.AddMilliseconds(300)), inicio);
+		Cenas.props.SetHorasPepitas(Agenda(12, inicio, agora.AddMilliseconds(300)), inicio);
+		Thread.Sleep(400);
+		Host.Run(21);
+		Assert.True(Cenas.props.esmeraldaPrefab.activeInHierarchy);
+		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
+
+		int esmeraldas = GameGlobals.globalScript.GetEsmeraldasTotal();
+		Tocar(Cenas.props.esmeraldaPrefab.transform.position);
+		Assert.Equal(esmeraldas + 1, GameGlobals.globalScript.GetEsmeraldasTotal());
+		Assert.False(Cenas.props.esmeraldaPrefab.activeInHierarchy);
+		double ouro = GameGlobals.globalScript.GetGoldTotal();
+		Tocar(Cenas.props.pepitaPrefab.transform.position);
+		Assert.Equal(ouro + 5000, GameGlobals.globalScript.GetGoldTotal(), 0);
+		Assert.False(Cenas.props.pepitaPrefab.activeInHierarchy);
+
+		// The day's last slot is gone; the checks go on until the day ends, then draw a new day.
+		Host.Run(21);
+		while (DateTime.Now < inicio.AddHours(24)) Thread.Sleep(100);
+		Host.Run(21);
+		Assert.True(Cenas.props.GetHoraRelativaEsmeralda() > inicio);
+		Assert.True(Cenas.props.GetHoraRelativaPepita() > inicio);
+		Assert.Equal(6, Cenas.props.GetHorasEsmeralda().Length);
+		Assert.Equal(12, Cenas.props.GetHorasPepitas().Length);
+	}
+
+	[Fact]
+	public void PepitaDe21ToquesComAPepitaDoDiaNaTelaPagaSo1000ETemOTamanhoDela()
+	{
+		Jogo.SemTutorial();
+		GameController.controllerScript.EntregaMiner(0);
+		DateTime agora = DateTime.Now;
+		Cenas.props.SetHorasPepitas(Agenda(12, agora.AddHours(-20), agora.AddMilliseconds(300)), agora.AddHours(-20));
+		Thread.Sleep(400);
+		Host.Run(21);
+		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
+
+		Transform mineiro = GameGlobals.globalScript.mineirosLista[0].transform;
+		for (int i = 0; i < 21; i++) Tocar(mineiro.position);
+		GameObject bonus = Host.Objects.Single(g => g.name == "Pepita(Clone)" && g.activeInHierarchy);
+		Assert.Equal(Cenas.props.pepitaPrefab.transform.lossyScale, bonus.transform.lossyScale);
+
+		double ouro = GameGlobals.globalScript.GetGoldTotal();
+		Tocar(bonus.transform.position);
+		Assert.Equal(ouro + 1000, GameGlobals.globalScript.GetGoldTotal(), 0);
+		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
+	}
+}
