@@ -613,19 +613,20 @@ public class GameGlobals : MonoBehaviour
             {
                 double difHoras;
                 // Seconds after the upgrade ended were earned at single rate, so half the saved
-                // GPS is removed for each of them: 100 s past the end at 10 GPS removes 500.
+                // GPS is removed for each of them, no more than the seconds paid: 100 s past the
+                // end at 10 GPS removes 500.
                 if (System.DateTime.Compare(atual, terminoDobraProducao) > 0)
                 {
                     System.DateTime ts1 = atual;
                     System.TimeSpan ts2 = ts1.Subtract(terminoDobraProducao);
-                    difHoras = ts2.TotalSeconds;
+                    difHoras = System.Math.Min(ts2.TotalSeconds, value / savedGPS);
                     valorDobraProducao = (savedGPS / 2) * difHoras;
                 }
             }
 
             if (value > 0)
             {
-                // The paid amount can come out below zero after the elf and doubling deductions;
+                // The paid amount can come out below zero after the elf deduction;
                 // AddGold then flips GoldTotal's sign if it goes negative.
                 AddGold(value - desconto - (valorDobraProducao));
                 POPUPManager.instance.AtivarPopUpGoldBonus(value - desconto - (valorDobraProducao));

@@ -1,0 +1,59 @@
+using System.Globalization;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Job "new game and tutorial".</summary>
+public class TutorialTest
+{
+	static void Faz(string comando, float segundos = 1)
+	{
+		Jogo.Comando(comando);
+		Host.Run(segundos);
+	}
+
+	static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
+
+	[Fact]
+	public void MineirasRecarregamOMainEOTutorialVaiAteOFimRetomandoOPassoSalvo()
+	{
+		Jogo.Novo();
+		Host.Run(1);
+		Assert.True(Cenas.popups.popUpSexo.activeSelf);
+		Faz("click SexoFeminino", 2);
+		Assert.False(GameGlobals.globalScript.sexoMasc);
+		Assert.EndsWith("Fem", GameController.controllerScript.caminho_xml_personagem);
+		Faz("tap 3 -5.9", 3);
+		Assert.Equal(1, TutorialManager.instance.indiceTutorial);
+		Faz("click TutorialOK");
+		Faz("click BotaoContrate");
+		Faz("click TutorialOK");
+		Faz("click Gold_Comprar");
+		Assert.Equal(5, TutorialManager.instance.indiceTutorial);
+
+		// Restarted at step 5: the tutorial goes back to the merge popup (7), the two miners kept.
+		Jogo.Reabrir();
+		Host.Run(2);
+		Assert.Equal(7, TutorialManager.instance.indiceTutorial);
+		Assert.True(Cenas.popups.popUpTutorial.activeSelf);
+		Faz("click TutorialOK");
+		Transform[] dois = GameGlobals.globalScript.GetTransformMinersTutorial();
+		Faz("drag " + P(dois[0].position) + " " + P(dois[1].position), 6);
+		Assert.Equal(10, TutorialManager.instance.indiceTutorial);
+		Faz("click TutorialOK");
+		Faz("click BotaoUpgrades");
+		Faz("click Card_Upgrade4/Gold_Comprar");
+		Faz("click SemGoldOK", 2);
+		Faz("tap " + P(TutorialManager.instance.pepitaTransform.position), 2);
+		Assert.Equal(15, TutorialManager.instance.indiceTutorial);
+		Faz("click TutorialOK");
+		Faz("click BotaoUpgrades");
+		Faz("click Card_Upgrade4/Gold_Comprar");
+		Faz("click TutorialOK");
+		Faz("click TutorialOK");
+		Assert.Equal(18, TutorialManager.instance.indiceTutorial);
+		Assert.False(GameController.controllerScript.tutorial);
+		Assert.Equal(GameStates.INGAME, GameController.controllerScript.GetGameState());
+		Assert.All(UIBehaviour.uiController.partesUI, b => Assert.True(b.interactable));
+	}
+}
