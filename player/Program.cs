@@ -102,7 +102,7 @@ public static class Program
 
 	static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0:0.00} {1:0.00}", v.x, v.y);
 
-	/// <summary>Prints the scene, the active texts, the open popups, the miners and what else can be tapped.</summary>
+	/// <summary>Prints the scene, the active texts, the open popups and the new-miner reveal, the miners and what else can be tapped.</summary>
 	public static void Mostrar()
 	{
 		Console.WriteLine("scene " + Host.CurrentScene + (GameController.controllerScript ? " cenario " + GameController.controllerScript.GetCenarioAtual() : ""));
@@ -114,6 +114,7 @@ public static class Program
 		if (Cenas.popupsRaiz)
 			foreach (Transform p in Cenas.popupsRaiz)
 				if (p.gameObject.activeSelf) Console.WriteLine("popup " + p.name);
+		if (Cenas.ui && Cenas.ui.novoMiner.activeInHierarchy) Console.WriteLine("reveal " + Cenas.ui.novoMiner.name);
 		foreach (GameObject g in Host.Objects.Where(g => g.activeInHierarchy).ToList())
 		{
 			PersonagensBehaviour m = g.GetComponent<PersonagensBehaviour>();

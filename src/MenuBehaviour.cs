@@ -315,7 +315,8 @@ public class MenuBehaviour : MonoBehaviour {
         PlayerPrefs.Save();
     }
     /// <summary>
-    /// Toggles between off (0) and level 4; scenario 4 uses its own fade-in music instead of the
+    /// Toggles between off (0) and level 4, moving the volume bar to 0 or full, since the bar's
+    /// value is what Comeco restores at start; scenario 4 uses its own fade-in music instead of the
     /// normal background track.
     /// </summary>
     public void TrocaSom(bool BG){
@@ -323,9 +324,11 @@ public class MenuBehaviour : MonoBehaviour {
         if(BG){
             if(CheckSomBG()){
                PlayerPrefs.SetInt("BG",0);
+               volumeBG.value = 0f;
                SoundsBehaviour.instance.DesativaSomBG();
             }else{
                 PlayerPrefs.SetInt("BG",4);
+                volumeBG.value = 1f;
                 if(GameController.controllerScript.GetCenarioAtual() != 4){
                     SoundsBehaviour.instance.PlaySomBG();
                 }else{
@@ -335,8 +338,10 @@ public class MenuBehaviour : MonoBehaviour {
         }else{
             if(CheckSomEffeitos()){
                 PlayerPrefs.SetInt("Sons",0);
+                volumeEfeitos.value = 0f;
             }else{
                 PlayerPrefs.SetInt("Sons",4);
+                volumeEfeitos.value = 1f;
             }
         }
         PlayerPrefs.Save();

@@ -759,7 +759,28 @@ public class POPUPManager : MonoBehaviour {
 		popUpGarantiaReiniciar.SetActive (false);
 	}
 
+	/// <summary>
+	/// Escape closes whatever pop-up is open. The tutorial and sex-choice pop-ups stay, since the
+	/// tutorial only moves on through their own buttons.
+	/// </summary>
 	public void DesativaTodosPops(){
+		SoundsBehaviour.instance.PlaySomFerreiro ();
+		PopUpAtivo = false;
+		PopUpSairAtivo = false;
+		antiRay.SetActive (false);
+		antiRayTutoGold.SetActive (false);
+		AtivaBlur (false);
+		popUpSemGold.SetActive (false);
+		popUpSemEspaco.SetActive (false);
+		popUpGoldBonus.SetActive (false);
+		popUpSair.SetActive (false);
+		popUpRecriarUniverso.SetActive (false);
+		popUpBoa.SetActive (false);
+		popUpTrocaSexo.SetActive (false);
+		popUpReiniciarJogo.SetActive (false);
+		popUpOpsGeral.SetActive (false);
+		popUpAvalieApp.SetActive (false);
+		popUpGarantiaReiniciar.SetActive (false);
 	}
 
 	public void GanhaConqusta(GameObject objeto){

@@ -1,0 +1,265 @@
+using System;
+using System.IO;
+using System.Linq;
+using Facebook.Unity;
+using Soomla;
+using Soomla.Store;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>Jobs "achievements and sharing", "minerpedia", "statistics", "options and language" and the popups.</summary>
+public class MenuTest
+{
+	static Transform Conquista(int i) => Cenas.conquistas.conquistasPai.GetChild(i);
+	static Text Abre => Cenas.menu.conteudoMenu.transform.Find("AbreConquistas/Text").GetComponent<Text>();
+
+	[Fact]
+	public void ConquistaMostraBannerEmFilaFicaSalvaEECompartilhadaOuPedeConexao()
+	{
+		FB.Shared.Clear();
+		Jogo.SemTutorial();
+		AchievementsManager.instance.AddConquistaFeita(2);
+		AchievementsManager.instance.AddConquistaFeita(3);
+		Host.Run(1);
+		Text nomeTopo = Cenas.popups.conquistaTopo.transform.GetChild(1).GetComponent<Text>();
+		Assert.Equal("Fora daqui!", nomeTopo.text);
+		// The second waits for the first banner's 5 s.
+		Host.Run(5);
+		Assert.True(Cenas.popups.conquistaTopo.activeSelf);
+		Assert.Equal("Divino", nomeTopo.text);
+
+		Jogo.Comando("quit");
+		Jogo.Reabrir();
+		Host.Run(1);
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreConquistas");
+		Assert.Equal("Conquistas: 2/21", Cenas.conquistas.conquistasTexto.text);
+		Assert.True(Conquista(2).Find("Face").gameObject.activeSelf);
+		Assert.False(Conquista(4).Find("Face").gameObject.activeSelf);
+		Assert.Equal(100, ((Color32)Conquista(4).Find("Fundo").GetComponent<Image>().color).a);
+		Conquista(2).Find("Face").GetComponent<Button>().onClick.Invoke();
+		Assert.Equal(("Fora daqui!", "Expulse o Mr. Apelão cutucando-o 10 vezes.", "https://play.google.com/store/apps/details?id=YOUR_APP_ID"), FB.Shared.Single());
+
+		// Offline: the no-connection popup, nothing shared.
+		LoopbackInternet.Desligar();
+		try { Conquista(3).Find("Face").GetComponent<Button>().onClick.Invoke(); }
+		finally { LoopbackInternet.Ligar(); }
+		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpOpsGeral.activeSelf);
+		Assert.Single(FB.Shared);
+	}
+
+	[Fact]
+	public void MinerpediaMostraOsConhecidosAbreODetalheENavega()
+	{
+		Jogo.SemTutorial();
+		// A level 2 miner: its reveal makes levels 1 and 2 known.
+		GameController.controllerScript.EntregaMiner(1);
+		Host.Run(8);
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreMinerpedia");
+		Host.Run(0.5f);
+		Transform grade = Cenas.minerpedia.allMiners;
+		Assert.Equal(53, grade.childCount);
+		Assert.Equal(Color.white, grade.GetChild(0).GetComponent<Image>().color);
+		Assert.Equal(Color.white, grade.GetChild(1).GetComponent<Image>().color);
+		Assert.Equal(Color.black, grade.GetChild(2).GetComponent<Image>().color);
+		Assert.Equal(Color.black, grade.GetChild(24).GetComponent<Image>().color);
+		Assert.Equal(Color.black, grade.GetChild(48).GetComponent<Image>().color);
+
+		grade.GetChild(0).GetComponent<Button>().onClick.Invoke();
+		Host.Run(1);
+		Text nome = Cenas.minerpedia.paiIndividual.transform.Find("ConteudoCard/Nome").GetComponent<Text>();
+		Text gps = Cenas.minerpedia.paiIndividual.transform.Find("ConteudoCard/GPS").GetComponent<Text>();
+		Assert.Equal("Nome:\nMineiro 1", nome.text);
+		Assert.Contains("1.0", gps.text);
+		Jogo.Comando("click SetaDireita");
+		Assert.Equal("Nome:\nMineiro 2", nome.text);
+		Jogo.Comando("click SetaDireita");
+		Assert.Equal("Nome:\n??????", nome.text);
+		Jogo.Comando("click VoltarMenu");
+		Assert.False(Cenas.minerpedia.paiIndividual.activeSelf);
+		// A god's card (slot 48 on) opens too.
+		grade.GetChild(50).GetComponent<Button>().onClick.Invoke();
+		Host.Run(1);
+		Assert.Equal("Nome:\n??????", nome.text);
+	}
+
+	[Fact]
+	public void EstatisticasMostramOsTotaisDoJogo()
+	{
+		Jogo.SemTutorial();
+		GameController.controllerScript.EntregaMiner(2);
+		Host.Run(8); // past the new-miner reveal
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreEstatisticas");
+		Host.Run(0.2f);
+		Text[] s = Cenas.menu.statusLista;
+		Assert.Equal("GPS Atual:  6", s[0].text);
+		Assert.StartsWith("Gold Total: ", s[5].text);
+		Assert.Equal("Mineiro mais alto conhecido: 3", s[7].text);
+		Assert.Equal("Total de Esmeraldas: 0", s[9].text);
+		Assert.StartsWith("Mineiro 1:\nMineiro 2:\nMineiro 3:\n???????\n", Cenas.menu.textoPersonagens.text);
+	}
+
+	[Fact]
+	public void VolumesSonsEIdiomaFicamDepoisDeReabrir()
+	{
+		Jogo.SemTutorial();
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreOpcoes");
+		Jogo.Comando("set VolumeBG 0.25");
+		Jogo.Comando("set VolumeEfeitos 0.5");
+		Assert.Equal(2, PlayerPrefs.GetInt("Sons"));
+		Assert.Equal(0.2f, GameGlobals.globalScript.volumeParametro);
+		// The effects button mutes them, and that too is kept.
+		Jogo.Comando("click SomEfeitos");
+		Assert.Equal(0, PlayerPrefs.GetInt("Sons"));
+		Jogo.Comando("click Idioma");
+		Host.Run(0.5f);
+		Assert.Equal("Achievements", Abre.text);
+		Assert.Equal("Personagens/XML/XML_Personagens_Masc_ING", GameController.controllerScript.GetCaminhoXml());
+
+		Jogo.Comando("quit");
+		Jogo.Reabrir();
+		Host.Run(1);
+		Assert.Equal(0.25f, Cenas.menu.volumeBG.value);
+		Assert.Equal(1, PlayerPrefs.GetInt("BG"));
+		Assert.False(Cenas.menu.CheckSomEffeitos());
+		Assert.False(Cenas.menu.idiomaPort);
+		Assert.Equal("Achievements", Abre.text);
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreInfo");
+		Assert.True(Cenas.menu.textoInfoIng.activeInHierarchy);
+		Assert.False(Cenas.menu.textoInfoPort.activeInHierarchy);
+
+		// Back to Portuguese: saved and Main reloaded.
+		Jogo.Comando("click VoltarMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreOpcoes");
+		Jogo.Comando("click Idioma");
+		Host.Run(1);
+		Assert.True(Cenas.menu.idiomaPort);
+		Assert.Equal("Conquistas", Abre.text);
+	}
+
+	[Fact]
+	public void EscapeFechaOPopupOuAbreOSairQueSalvaESai()
+	{
+		LocalNotification.Scheduled.Clear();
+		Jogo.SemTutorial();
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreOpcoes");
+		Jogo.Comando("click ReiniciarJogo");
+		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpReiniciarJogo.activeSelf);
+		Jogo.Comando("key escape");
+		Assert.False(Cenas.popups.popUpReiniciarJogo.activeSelf);
+		Assert.False(Cenas.popups.antiRay.activeSelf);
+		Assert.False(Cenas.popups.PopUpAtivo);
+		Assert.False(Cenas.menu.conteudoMenu.activeSelf);
+
+		Jogo.Comando("key escape");
+		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpSair.activeSelf);
+		Jogo.Comando("click SairNao");
+		Assert.False(Cenas.popups.popUpSair.activeSelf);
+		Jogo.Comando("key escape");
+		Host.Run(0.2f);
+		File.Delete(Path.Combine(Jogo.Pasta, "saveFile.GME"));
+		Jogo.Comando("click SairSim");
+		Assert.True(Host.QuitRequested);
+		Assert.True(File.Exists(Path.Combine(Jogo.Pasta, "saveFile.GME")));
+		Assert.Single(LocalNotification.Scheduled);
+	}
+
+	[Fact]
+	public void AvaliarDepoisPerguntaEmDoisDiasEAvaliarDaUmaEsmeraldaEAbreALoja()
+	{
+		Host.OpenedUrls.Clear();
+		Jogo.SemTutorial();
+		// Past level 8 the start asks for a rating.
+		GameController.controllerScript.levelNewPlayer = 9;
+		SaveLoad.saveLoadScript.Save();
+		Jogo.Reabrir();
+		Host.Run(2.5f);
+		Assert.True(Cenas.popups.popUpAvalieApp.activeSelf);
+		Jogo.Comando("click AvaliarDepois");
+		Assert.False(Cenas.popups.popUpAvalieApp.activeSelf);
+
+		Jogo.Reabrir();
+		Host.Run(2.5f);
+		Assert.False(Cenas.popups.popUpAvalieApp.activeSelf);
+		// Two days on.
+		GameGlobals.globalScript.horaDepoisAppRate = DateTime.Now.AddMinutes(-1);
+		SaveLoad.saveLoadScript.Save();
+		Jogo.Reabrir();
+		Host.Run(2.5f);
+		Assert.True(Cenas.popups.popUpAvalieApp.activeSelf);
+		int esmeraldas = Cenas.globais.GetEsmeraldasTotal();
+		Jogo.Comando("click AvaliarAgora");
+		Assert.Equal(esmeraldas + 1, Cenas.globais.GetEsmeraldasTotal());
+		Assert.Equal("https://play.google.com/store/apps/details?id=YOUR_APP_ID", Host.OpenedUrls.Single());
+		Jogo.Reabrir();
+		Host.Run(2.5f);
+		Assert.False(Cenas.popups.popUpAvalieApp.activeSelf);
+	}
+
+	[Fact]
+	public void ReiniciarApagaOsSavesEAvisaSeHouveCompra()
+	{
+		Jogo.SemTutorial();
+		GameController.controllerScript.EntregaMiner(2);
+		Host.Run(8); // past the new-miner reveal
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreOpcoes");
+		Jogo.Comando("click ReiniciarJogo");
+		Host.Run(0.2f);
+		Jogo.Comando("click ReiniciarSim");
+		Host.Run(1);
+		// A new game: 3000 gold and the sex choice again.
+		Assert.Equal(3000, Cenas.globais.GetGoldTotal());
+		Assert.True(Cenas.popups.popUpSexo.activeSelf);
+
+		StoreEvents.OnItemPurchased = null;
+		Jogo.SemTutorial();
+		StoreEvents.OnItemPurchased(AssetStore.Esmeraldas_200, "");
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click AbreOpcoes");
+		Jogo.Comando("click ReiniciarJogo");
+		Host.Run(0.2f);
+		Jogo.Comando("click ReiniciarSim");
+		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpGarantiaReiniciar.activeSelf);
+		Assert.Equal("Você já comprou um item:", Cenas.popups.textoReiniciar.text);
+		Assert.Equal("R$ 4.99", Cenas.popups.precoShop.text);
+		Assert.Equal(200, Cenas.globais.GetEsmeraldasTotal());
+		Jogo.Comando("click GarantiaReiniciar");
+		Host.Run(1);
+		Assert.Equal(0, Cenas.globais.GetEsmeraldasTotal());
+		Assert.True(Cenas.popups.popUpSexo.activeSelf);
+	}
+
+	[Fact]
+	public void PopupDeErroRecarregaOMainAoFechar()
+	{
+		Jogo.SemTutorial();
+		POPUPManager antigo = Cenas.popups;
+		antigo.bugCrash = true;
+		antigo.AtivaPopUpOpsGeral("Xiii, Deu erro!");
+		Host.Run(0.2f);
+		Jogo.Comando("click OpsGeralOK");
+		Host.Run(0.5f);
+		Assert.NotSame(antigo, POPUPManager.instance);
+		Assert.False(POPUPManager.instance.bugCrash);
+	}
+}
