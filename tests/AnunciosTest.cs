@@ -79,6 +79,10 @@ public class AnunciosTest
 		// The event is static: drop the handlers of earlier tests' games, as a new process would.
 		StoreEvents.OnItemPurchased = null;
 		Jogo.SemTutorial();
+		// Main reloaded (as a sex or language change does): the store object kept from the first
+		// load stays the only one subscribed, so a pack is paid once.
+		Application.LoadLevel("Main");
+		Host.Run(2);
 		LimpaRegistros();
 		Cenas.gc.AbreLojaShop();
 		Jogo.Comando("click Comprar_60_esmeraldas");

@@ -62,6 +62,7 @@ namespace UnityEngine
 		/// <summary>Forgets every object and the clock (a test starts a new game from here).</summary>
 		public static void Reset(string dataPath, SystemLanguage language, int seed = 1)
 		{
+			foreach (GameObject g in objects.ToList()) Kill(g);
 			objects.Clear(); monos.Clear(); awoken.Clear(); started.Clear(); pendingStart.Clear();
 			coroutines.Clear(); destroys.Clear(); loads.Clear(); assets.Clear();
 			pendingLoad = null; QuitRequested = false; OpenedUrls.Clear();
@@ -188,7 +189,7 @@ namespace UnityEngine
 				List<MonoBehaviour> now = pendingStart.OrderBy(m => m.id).ToList();
 				pendingStart.Clear();
 				foreach (MonoBehaviour m in now)
-					if (!m.destroyed && Live(m) && started.Add(m)) Send(m, "Start");
+					if (!m.destroyed && Live(m) && !Destruindo(m) && started.Add(m)) Send(m, "Start");
 			}
 		}
 
@@ -221,6 +222,10 @@ namespace UnityEngine
 		}
 
 		internal static void ScheduleDestroy(Object o, float t) { destroys.Add((o, Time.time + t)); }
+
+		/// <summary>Destroyed this frame (in Awake, say): Unity then never sends it Start.</summary>
+		static bool Destruindo(MonoBehaviour m) =>
+			destroys.Any(d => d.at <= Time.time && (d.obj == (object)m || m.transform.SelfAndAncestors().Any(t => d.obj == (object)t.gameObject)));
 
 		static void Kill(Object o)
 		{

@@ -250,6 +250,11 @@ namespace UnityEngine
 		public Transform FindChild(string path) => Find(path);
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
+		internal IEnumerable<Transform> SelfAndAncestors()
+		{
+			for (Transform t = this; t != null; t = t._parent) yield return t;
+		}
+
 		internal IEnumerable<Transform> SelfAndDescendants()
 		{
 			yield return this;
