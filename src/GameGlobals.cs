@@ -1294,7 +1294,7 @@ public class GameGlobals : MonoBehaviour
         {
             yield return new WaitForSeconds(5);
             // Every 5 s moves any worker in the wrong scenario pool to the one its level allows,
-            // one pool per frame.
+            // one pool per frame; a merged worker still waiting for its walk down is left to it.
             for (int i = 0; i < (listaPool.Length - 1); i++)
             {
                 for (int j = 0; j < listaPool[i].transform.childCount; j++)
@@ -1302,7 +1302,7 @@ public class GameGlobals : MonoBehaviour
                     // Assumes every child of a worker pool has PersonagensBehaviour.
                     PersonagensBehaviour player = listaPool[i].transform.GetChild(j).gameObject.GetComponent<PersonagensBehaviour>();
                     int cenarioCorreto = UIBehaviour.uiController.GetCenarioPermitido(false, player.level);
-                    if (i != cenarioCorreto)
+                    if (i != cenarioCorreto && !player.movendoAnimado)
                     {
                         Debug.Log("Existe um player incorreto: " + player.name);
                         player.gameObject.transform.SetParent(listaPool[cenarioCorreto].transform);

@@ -26,6 +26,9 @@ public class CenariosTest
 		Host.Run(12);
 		Assert.Single(Mineiros(1, 7));
 		Assert.Equal(1, gc.GetCenarioAtual());
+		// The walk down ends with the tutorial's tip on the new scene.
+		Assert.Contains("novo cenário", Cenas.popups.textoTutorial.text);
+		Jogo.Comando("click TutorialOK");
 		Assert.True(Cenas.ui.setaCima.activeSelf);
 		Assert.False(Cenas.ui.setaBaixo.activeSelf);
 		// GPS counts the miners of both scenes: level 1 makes 1, level 7 the XML's value.
