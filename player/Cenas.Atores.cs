@@ -24,22 +24,22 @@ public static partial class Cenas
 	}
 
 	/// <summary>
-	/// The carts wait on a rail along the bottom of scene 0, below the miners' play area. The code
-	/// moves them in pixel units (100 per world unit) along its local y axis, so the rail is scaled
-	/// 0.01 and turned 90 degrees: slot k sits 0.7 k to the left of the front cart at (3, -5.9), and
-	/// new carts roll in from the left, off screen.
+	/// The carts wait on a rail up the right edge of scene 0, beside the miners' play area (the
+	/// ScreenClass margin keeps miners clear of it). The code moves them in pixel units (100 per
+	/// world unit), stacking them upward from the front cart and releasing only carts within 4.5
+	/// of the world origin, so the rail is scaled 0.01 and the front cart sits at (3.1, -3):
+	/// slot k is 0.51 k above it, new carts slide down from above the screen, and a released cart
+	/// drives off to the right.
 	/// </summary>
 	static void AtorCarrinhos()
 	{
 		entregador = Obj("EntregadorMiner").AddComponent<EntregadorMiner>();
-		Transform trilho = Obj("Trilho", cenarios[0].transform, 0, -5.9f).transform;
+		Transform trilho = Obj("Trilho", cenarios[0].transform, 3.1f, -3f).transform;
 		trilho.localScale = new Vector3(0.01f, 0.01f, 1f);
-		trilho.localEulerAngles = new Vector3(0, 0, 90);
 		entregador.allCars = Obj("Carrinhos", trilho).transform;
-		entregador.posFinal = Obj("PosFinal", trilho, 0, -300).transform;   // world (3, -5.9)
-		entregador.posInicial = Obj("PosInicial", trilho, 0, 400).transform; // world (-4, -5.9)
-		entregador.posMorte = Obj("PosMorte", trilho, 0, -450).transform;   // world (4.5, -5.9)
-		entregador.espacamento = 70; // pixels: 0.7 world units between carts, nine fit on screen
+		entregador.posFinal = Obj("PosFinal", trilho, 0, 0).transform;
+		entregador.posInicial = Obj("PosInicial", trilho, 0, 1000).transform; // world (3.1, 7)
+		entregador.posMorte = Obj("PosMorte", trilho, 200, 0).transform;      // world (5.1, -3)
 		entregador.segundos = 10;
 		for (int i = 0; i < 5; i++)
 		{

@@ -17,8 +17,8 @@ public static partial class Cenas
 		gc = controlador.AddComponent<GameController>();
 		ScreenClass tela = controlador.AddComponent<ScreenClass>();
 		// Margins of the play area (the scene held them): miners keep clear of the HUD at the top
-		// and the carts at the bottom.
-		tela.contagemX = 1f;
+		// and the cart rail on the right.
+		tela.contagemX = 3f;
 		tela.contagemY = 6f;
 		gc.tempoMinMineracao = 2f;
 		gc.tempoMaxMineracao = 5f;

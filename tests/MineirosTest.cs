@@ -29,7 +29,7 @@ public class MineirosTest
 
 		int nivel = e.indices[0] + 1;
 		int mineiros = Mineiros().Length;
-		Jogo.Comando("tap 3 -5.9");
+		Jogo.Comando("tap 3.1 -3");
 		Host.Run(3);
 		Assert.Equal(fila, e.listaAtivos.Count);
 		PersonagensBehaviour novo = Mineiros().Last();
@@ -45,7 +45,7 @@ public class MineirosTest
 		while (GameGlobals.globalScript.GetPlayersInPool(0) < GameGlobals.globalScript.GetNumeroPlayerPorPool())
 			GameController.controllerScript.EntregaMiner(0);
 		Host.Run(1);
-		Jogo.Comando("tap 3 -5.9");
+		Jogo.Comando("tap 3.1 -3");
 		Assert.True(Popup("PopUpSemEspaco"));
 		Assert.Equal(9, e.listaAtivos.Count);
 
@@ -97,7 +97,7 @@ public class MineirosTest
 		// The next cart's miner is the parked one.
 		Cenas.entregador.ComecaCarroContagem(); // as the tutorial's card purchase (step 15) does
 		Host.Run(10.5f);
-		Jogo.Comando("tap 3 -5.9");
+		Jogo.Comando("tap 3.1 -3");
 		Host.Run(1);
 		Assert.True(a.gameObject.activeSelf);
 		Assert.Equal(Cenas.pools[0].transform, a.transform.parent);

@@ -23,7 +23,7 @@ public class TutorialTest
 		Faz("click SexoFeminino", 2);
 		Assert.False(GameGlobals.globalScript.sexoMasc);
 		Assert.EndsWith("Fem", GameController.controllerScript.caminho_xml_personagem);
-		Faz("tap 3 -5.9", 3);
+		Faz("tap 3.1 -3", 3);
 		Assert.Equal(1, TutorialManager.instance.indiceTutorial);
 		Faz("click TutorialOK");
 		Faz("click BotaoContrate");
