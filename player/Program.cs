@@ -25,7 +25,7 @@ public static class Program
 		Directory.CreateDirectory(data);
 		LoopbackInternet.Ligar();
 		Cenas.Registrar();
-		Host.Reset(data, lingua, Environment.TickCount);
+		Host.Reset(data, lingua);
 		Host.LoadScene("Loader");
 		Host.Frame();
 		string linha;
