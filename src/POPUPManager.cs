@@ -760,27 +760,23 @@ public class POPUPManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Escape closes whatever pop-up is open. The tutorial and sex-choice pop-ups stay, since the
-	/// tutorial only moves on through their own buttons.
+	/// Escape closes each open pop-up through its own close, as its button would (the tutorial's
+	/// confirms its step). The sex choice stays until a sex is chosen.
 	/// </summary>
 	public void DesativaTodosPops(){
-		SoundsBehaviour.instance.PlaySomFerreiro ();
-		PopUpAtivo = false;
-		PopUpSairAtivo = false;
-		antiRay.SetActive (false);
-		antiRayTutoGold.SetActive (false);
-		AtivaBlur (false);
-		popUpSemGold.SetActive (false);
-		popUpSemEspaco.SetActive (false);
-		popUpGoldBonus.SetActive (false);
-		popUpSair.SetActive (false);
-		popUpRecriarUniverso.SetActive (false);
-		popUpBoa.SetActive (false);
-		popUpTrocaSexo.SetActive (false);
-		popUpReiniciarJogo.SetActive (false);
-		popUpOpsGeral.SetActive (false);
-		popUpAvalieApp.SetActive (false);
-		popUpGarantiaReiniciar.SetActive (false);
+		if (popUpTutorial.activeSelf) DesativaPOPUPTutorial ();
+		if (popUpSemGold.activeSelf) DesativarPopUpSemFundos ();
+		if (popUpSemEspaco.activeSelf) DesativarPopUpSemEspaco ();
+		if (popUpGoldBonus.activeSelf) DesativarPopUpGoldBonus ();
+		if (popUpTimeTravel.activeSelf) DesaTivaPopUpTimeTravel ();
+		if (popUpSair.activeSelf) DesativarPopUpSair ();
+		if (popUpRecriarUniverso.activeSelf) DesativarPopUpRecriarUniverso ();
+		if (popUpBoa.activeSelf) DesativarPopUpBoa ();
+		if (popUpTrocaSexo.activeSelf) DesativarPopUpTrocaSexo ();
+		if (popUpReiniciarJogo.activeSelf) DesativaPopUpReiniciarJogo ();
+		if (popUpOpsGeral.activeSelf) DesativaPopUpOpsGeral ();
+		if (popUpAvalieApp.activeSelf) DesativarPopUpAvalieApp ();
+		if (popUpGarantiaReiniciar.activeSelf) DesativaPopUoReiniciarJogoGarantia ();
 	}
 
 	public void GanhaConqusta(GameObject objeto){

@@ -824,7 +824,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Delays the first-merge achievement until the game is back in the GAME state.
+	/// Delays the first-merge achievement until the game is back in the INGAME state.
 	/// </summary>
 	public IEnumerator AguardaINGAMEparaConquista(int indice){
 		yield return new WaitForSeconds(0.6f);

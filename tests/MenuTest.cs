@@ -152,6 +152,14 @@ public class MenuTest
 	[Fact]
 	public void EscapeFechaOPopupOuAbreOSairQueSalvaESai()
 	{
+		// The sex choice stays until a sex is chosen: Escape neither closes it nor opens the quit popup.
+		Jogo.Novo();
+		Host.Run(1);
+		Jogo.Comando("key escape");
+		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpSexo.activeSelf && Cenas.popups.PopUpAtivo);
+		Assert.False(Cenas.popups.popUpSair.activeSelf);
+
 		LocalNotification.Scheduled.Clear();
 		Jogo.SemTutorial();
 		Jogo.Comando("click BotaoMenu");

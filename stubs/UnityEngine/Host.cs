@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object wait;
 		internal long tick;
+		internal int frame;
 		internal float until;
 		internal bool done;
 	}
@@ -106,11 +107,10 @@ namespace UnityEngine
 			RunStarts();
 			foreach (MonoBehaviour m in monos.ToList())
 				if (started.Contains(m) && Live(m) && m.enabled) Send(m, "Update");
-			long mark = ++tick;
 			foreach (Coroutine c in coroutines.ToList())
-				if (!c.done && !(c.wait is WaitForEndOfFrame) && c.tick < mark && Ready(c)) Step(c);
+				if (!c.done && !(c.wait is WaitForEndOfFrame) && c.frame < Time.frameCount && Ready(c)) Step(c);
 			RunStarts();
-			mark = ++tick;
+			long mark = ++tick;
 			foreach (Coroutine c in coroutines.ToList())
 				if (!c.done && c.wait is WaitForEndOfFrame && c.tick < mark) Step(c);
 			coroutines.RemoveAll(c => c.done);
@@ -138,6 +138,7 @@ namespace UnityEngine
 
 		public static void Quit()
 		{
+			if (QuitRequested) return;
 			foreach (MonoBehaviour m in monos.ToList()) if (awoken.Contains(m) && Live(m)) Send(m, "OnApplicationQuit");
 			QuitRequested = true;
 		}
@@ -332,6 +333,7 @@ namespace UnityEngine
 				if (y is IEnumerator nested) { c.stack.Push(nested); continue; }
 				c.wait = y;
 				c.tick = tick;
+				c.frame = Time.frameCount;
 				if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
 				return;
 			}
@@ -364,6 +366,9 @@ namespace UnityEngine
 			try { copy = CloneTree(src.transform, map).gameObject; }
 			finally { loading = was; }
 			copy.name = src.name + "(Clone)";
+			// At the root, the clone stands where the original stands in the world.
+			copy.transform.localPosition = src.transform.position;
+			copy.transform.localEulerAngles = src.transform.eulerAngles;
 			foreach (var kv in map) if (kv.Value is Component c) Remap(c, map);
 			if (parent != null) copy.transform.SetParent(parent, false);
 			if (!loading && copy.activeInHierarchy)

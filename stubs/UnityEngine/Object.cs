@@ -149,6 +149,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			MethodInfo m = Host.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+			if (m == null) { Debug.Log("Coroutine '" + methodName + "' couldn't be started!"); return null; }
 			object[] args = value == null ? null : new[] { Convert.ChangeType(value, m.GetParameters()[0].ParameterType) };
 			return Host.StartCoroutine(this, (IEnumerator)m.Invoke(this, args), methodName);
 		}

@@ -94,7 +94,7 @@ namespace UnityEngine
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 		public static void LoadLevel(string name) { Host.LoadNext(name); }
 		public static AsyncOperation LoadLevelAsync(string name) => Host.LoadAsync(name);
-		public static void Quit() { Debug.Log("Application.Quit"); Host.QuitRequested = true; }
+		public static void Quit() { Debug.Log("Application.Quit"); Host.Quit(); }
 		public static void OpenURL(string url) { Host.OpenedUrls.Add(url); Debug.Log("OpenURL " + url); }
 	}
 
