@@ -41,7 +41,9 @@ public static partial class Cenas
 		// The city of scene 4 has its own Animator (GameController sets its parameters).
 		cenarios[4].AddComponent<Animator>();
 		gc.cenariosGB = cenarios;
-		gc.transicao = Obj("Transicao");
+		// A miner walking down to the next scene walks under transicao, which slides with the
+		// scenes (at the world origin when scene 0 is in view).
+		gc.transicao = Obj("Transicao", raiz.transform);
 		gc.deadMiners = Obj("DeadMiners").transform;
 
 		GameObject mineiro = Prefab(Obj("Mineiro"));

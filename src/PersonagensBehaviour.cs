@@ -206,7 +206,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 					if (!GameController.controllerScript.tutorial) {
 						Inicializar(level);
 					} else {
-						if (level == 2) {
+						if (level == 2 && !AchievementsManager.instance.GetConquistaFeita(1)) {
 							StartCoroutine(AguardaINGAMEparaConquista(1));
 							AchievementsManager.instance.AddConquistaFeita(1, false);
 						}
@@ -525,7 +525,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 
 	/// <summary>
 	/// Mines for tempoMineracao seconds, then walks to a random point at speed 2; in the tutorial
-	/// the huge time keeps it mining.
+	/// the huge time keeps it mining, and a new time is drawn once the tutorial ends.
 	/// </summary>
 	void AI()
 	{
@@ -538,6 +538,7 @@ public class PersonagensBehaviour : MonoBehaviour {
 			}
 		}else{
 			tempoMineracao = 10000000f;
+			novoTempoMineracao = false;
 		}
 
 		if (contador <= tempoMineracao)

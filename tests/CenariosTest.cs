@@ -23,7 +23,10 @@ public class CenariosTest
 		PersonagensBehaviour[] seis = Mineiros(0, 6);
 		Vector3 a = seis[0].transform.position, b = seis[1].transform.position;
 		Jogo.Comando(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", a.x, a.y, b.x, b.y));
-		Host.Run(12);
+		// The merged miner walks down and arrives in scene 1's view, which has slid up meanwhile.
+		for (int f = 0; f < 360 && Mineiros(1, 7).Length == 0; f++) Host.Frame();
+		Assert.InRange(Mineiros(1, 7).Single().transform.localPosition.y, -6.4f, 6.4f);
+		Host.Run(6);
 		Assert.Single(Mineiros(1, 7));
 		Assert.Equal(1, gc.GetCenarioAtual());
 		// The walk down ends with the tutorial's tip on the new scene.

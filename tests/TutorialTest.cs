@@ -56,4 +56,32 @@ public class TutorialTest
 		Assert.Equal(GameStates.INGAME, GameController.controllerScript.GetGameState());
 		Assert.All(UIBehaviour.uiController.partesUI, b => Assert.True(b.interactable));
 	}
+
+	[Fact]
+	public void UmaDicaDoTutorialMaisTardeNaoParaOsMineirosDeVezNemRepeteAConquista()
+	{
+		Jogo.SemTutorial();
+		for (int i = 0; i < 4; i++) GameController.controllerScript.EntregaMiner(0);
+		Host.Run(1);
+		PersonagensBehaviour[] uns = GameGlobals.globalScript.listaPool[0].GetComponentsInChildren<PersonagensBehaviour>();
+		uns[0].Fundir(uns[1].gameObject);
+		Host.Run(12); // the reveal, then the "first merge" banner
+		Assert.True(AchievementsManager.instance.GetConquistaFeita(1));
+		Assert.False(Cenas.popups.conquistaTopo.activeSelf);
+
+		// A later tip (scene 1's, steps 28 and 29) keeps the miners mining while it shows; a
+		// merge meanwhile earns nothing new.
+		GameController.controllerScript.IniciaTutorial();
+		Host.Run(0.5f);
+		TutorialManager.instance.ConfirmaTuto(27);
+		Host.Run(3);
+		uns[2].Fundir(uns[3].gameObject);
+		Faz("click TutorialOK", 2);
+		Assert.False(GameController.controllerScript.tutorial);
+		Assert.False(Cenas.popups.conquistaTopo.activeSelf);
+		Transform[] mineiros = GameGlobals.globalScript.listaPool[0].GetComponentsInChildren<PersonagensBehaviour>().Select(m => m.transform).ToArray();
+		Vector3[] antes = mineiros.Select(m => m.position).ToArray();
+		Host.Run(15);
+		Assert.All(Enumerable.Range(0, mineiros.Length), i => Assert.NotEqual(antes[i], mineiros[i].position));
+	}
 }
