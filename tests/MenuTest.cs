@@ -11,6 +11,14 @@ using Xunit;
 /// <summary>Jobs "achievements and sharing", "minerpedia", "statistics", "options and language" and the popups.</summary>
 public class MenuTest
 {
+	/// <summary>Opens the menu and one of its panels, as the player would.</summary>
+	static void AbreMenu(string conteudo)
+	{
+		Jogo.Comando("click BotaoMenu");
+		Host.Run(0.2f);
+		Jogo.Comando("click " + conteudo);
+	}
+
 	static Transform Conquista(int i) => Cenas.conquistas.conquistasPai.GetChild(i);
 	static Text Abre => Cenas.menu.conteudoMenu.transform.Find("AbreConquistas/Text").GetComponent<Text>();
 
@@ -32,9 +40,7 @@ public class MenuTest
 		Jogo.Comando("quit");
 		Jogo.Reabrir();
 		Host.Run(1);
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreConquistas");
+		AbreMenu("AbreConquistas");
 		Assert.Equal("Conquistas: 2/21", Cenas.conquistas.conquistasTexto.text);
 		Assert.True(Conquista(2).Find("Face").gameObject.activeSelf);
 		Assert.False(Conquista(4).Find("Face").gameObject.activeSelf);
@@ -58,9 +64,7 @@ public class MenuTest
 		// A level 2 miner: its reveal makes levels 1 and 2 known.
 		GameController.controllerScript.EntregaMiner(1);
 		Host.Run(8);
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreMinerpedia");
+		AbreMenu("AbreMinerpedia");
 		Host.Run(0.5f);
 		Transform grade = Cenas.minerpedia.allMiners;
 		Assert.Equal(53, grade.childCount);
@@ -94,9 +98,7 @@ public class MenuTest
 		Jogo.SemTutorial();
 		GameController.controllerScript.EntregaMiner(2);
 		Host.Run(8); // past the new-miner reveal
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreEstatisticas");
+		AbreMenu("AbreEstatisticas");
 		Host.Run(0.2f);
 		Text[] s = Cenas.menu.statusLista;
 		Assert.Equal("GPS Atual:  6", s[0].text);
@@ -110,9 +112,7 @@ public class MenuTest
 	public void VolumesSonsEIdiomaFicamDepoisDeReabrir()
 	{
 		Jogo.SemTutorial();
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreOpcoes");
+		AbreMenu("AbreOpcoes");
 		Jogo.Comando("set VolumeBG 0.25");
 		Jogo.Comando("set VolumeEfeitos 0.5");
 		Assert.Equal(2, PlayerPrefs.GetInt("Sons"));
@@ -133,9 +133,7 @@ public class MenuTest
 		Assert.False(Cenas.menu.CheckSomEffeitos());
 		Assert.False(Cenas.menu.idiomaPort);
 		Assert.Equal("Achievements", Abre.text);
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreInfo");
+		AbreMenu("AbreInfo");
 		Assert.True(Cenas.menu.textoInfoIng.activeInHierarchy);
 		Assert.False(Cenas.menu.textoInfoPort.activeInHierarchy);
 
@@ -162,9 +160,7 @@ public class MenuTest
 
 		LocalNotification.Scheduled.Clear();
 		Jogo.SemTutorial();
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreOpcoes");
+		AbreMenu("AbreOpcoes");
 		Jogo.Comando("click ReiniciarJogo");
 		Host.Run(0.2f);
 		Assert.True(Cenas.popups.popUpReiniciarJogo.activeSelf);
@@ -226,9 +222,7 @@ public class MenuTest
 		Jogo.SemTutorial();
 		GameController.controllerScript.EntregaMiner(2);
 		Host.Run(8); // past the new-miner reveal
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreOpcoes");
+		AbreMenu("AbreOpcoes");
 		Jogo.Comando("click ReiniciarJogo");
 		Host.Run(0.2f);
 		Jogo.Comando("click ReiniciarSim");
@@ -240,9 +234,7 @@ public class MenuTest
 		StoreEvents.OnItemPurchased = null;
 		Jogo.SemTutorial();
 		StoreEvents.OnItemPurchased(AssetStore.Esmeraldas_200, "");
-		Jogo.Comando("click BotaoMenu");
-		Host.Run(0.2f);
-		Jogo.Comando("click AbreOpcoes");
+		AbreMenu("AbreOpcoes");
 		Jogo.Comando("click ReiniciarJogo");
 		Host.Run(0.2f);
 		Jogo.Comando("click ReiniciarSim");
