@@ -197,8 +197,6 @@ namespace UnityEngine
 			_parent.children.Remove(this);
 			_parent.children.Insert(Math.Min(Math.Max(i, 0), _parent.children.Count), this);
 		}
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-		public int GetSiblingIndex() => _parent == null ? 0 : _parent.children.IndexOf(this);
 
 		public Vector3 lossyScale
 		{
@@ -214,7 +212,6 @@ namespace UnityEngine
 			get => _parent == null ? localEulerAngles : _parent.eulerAngles + localEulerAngles;
 			set => localEulerAngles = _parent == null ? value : value - _parent.eulerAngles;
 		}
-		public Quaternion rotation { get => Quaternion.Euler(0, 0, eulerAngles.z); set => eulerAngles = new Vector3(0, 0, value.z); }
 		public Vector3 position
 		{
 			get => _parent == null ? localPosition : _parent.TransformPoint(localPosition);
@@ -236,7 +233,6 @@ namespace UnityEngine
 			Vector3 v = new Vector3(d.x * c - d.y * n, d.x * n + d.y * c, d.z);
 			return new Vector3(Div(v.x, s.x), Div(v.y, s.y), Div(v.z, s.z));
 		}
-		public void Translate(Vector3 v) => position += v;
 
 		public Transform Find(string path)
 		{

@@ -23,7 +23,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 	}
 
 	public struct AnimatorStateInfo
@@ -38,13 +37,11 @@ namespace UnityEngine
 		internal Dictionary<string, float> floats = new Dictionary<string, float>();
 		internal string lastTrigger;
 		public RuntimeAnimatorController runtimeAnimatorController;
-		public float speed = 1f;
 		public void SetBool(string n, bool v) => bools[n] = v;
 		public bool GetBool(string n) => bools.TryGetValue(n, out bool v) && v;
 		public void SetFloat(string n, float v) => floats[n] = v;
 		public float GetFloat(string n) => floats.TryGetValue(n, out float v) ? v : 0f;
 		public void SetTrigger(string n) => lastTrigger = n;
-		public void ResetTrigger(string n) { if (lastTrigger == n) lastTrigger = null; }
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { animator = this };
 		internal override Component CloneFor(GameObject g)
 		{
@@ -60,14 +57,12 @@ namespace UnityEngine
 		float _volume = 1f, startedAt = float.NegativeInfinity, pausedLeft = -1f;
 		public AudioClip clip;
 		public float pitch = 1f;
-		public bool loop, playOnAwake, mute;
+		public bool loop;
 		public float volume { get => _volume; set => _volume = Mathf.Clamp01(value); }
 		public bool isPlaying => clip != null && enabled && pausedLeft < 0f && (loop && startedAt > float.NegativeInfinity || Time.time < startedAt + clip.length);
 		public void Play() { startedAt = Time.time; pausedLeft = -1f; }
 		public void PlayDelayed(float delay) { startedAt = Time.time + delay; pausedLeft = -1f; }
-		public void PlayOneShot(AudioClip c) { }
 		public void Stop() { startedAt = float.NegativeInfinity; pausedLeft = -1f; }
 		public void Pause() { if (isPlaying) pausedLeft = startedAt + clip.length - Time.time; }
-		public void UnPause() { if (pausedLeft >= 0f && clip != null) { startedAt = Time.time - (clip.length - pausedLeft); pausedLeft = -1f; } }
 	}
 }

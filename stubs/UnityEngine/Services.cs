@@ -44,7 +44,7 @@ namespace UnityEngine
 		internal static void Clear() { EndFrame(); held = false; mousePosition = Vector3.zero; }
 	}
 
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
@@ -57,7 +57,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 6.4f;
-		public bool orthographic = true;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public float aspect => Screen.width * rect.width / (Screen.height * rect.height);
 		public static Camera main
@@ -101,8 +100,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Log?.Invoke("log: " + message); }
-		public static void LogWarning(object message) => Log(message);
-		public static void LogError(object message) => Log(message);
 	}
 
 	// ---- assets: blank placeholders, art and sound are missing ----
@@ -159,7 +156,6 @@ namespace UnityEngine
 		public static float GetFloat(string key, float def = 0f) => values.TryGetValue(key, out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : def;
 		public static void SetInt(string key, int v) { values[key] = v.ToString(CultureInfo.InvariantCulture); Save(); }
 		public static void SetFloat(string key, float v) { values[key] = v.ToString("R", CultureInfo.InvariantCulture); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 	}
 
 	// ---- 2D physics: point and circle queries ----
@@ -172,15 +168,13 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public Vector2 offset;
-		public bool isTrigger;
-		internal Vector2 center => (Vector2)transform.TransformPoint(offset);
+		internal Vector2 center => transform.position;
 		internal virtual bool Contains(Vector2 p) => false;
 		internal virtual float Reach => 0f;
 	}
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal override bool Contains(Vector2 p)
 		{
 			Vector3 s = transform.lossyScale;
@@ -200,7 +194,6 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public Transform transform => collider?.transform;
 		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 

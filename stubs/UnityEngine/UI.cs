@@ -12,10 +12,8 @@ namespace UnityEngine.Events
 	{
 		internal List<UnityAction> listeners = new List<UnityAction>();
 		public void AddListener(UnityAction a) => listeners.Add(a);
-		public void RemoveListener(UnityAction a) => listeners.Remove(a);
 		public void RemoveAllListeners() => listeners.Clear();
 		public void Invoke() { foreach (UnityAction a in listeners.ToArray()) a(); }
-		internal UnityEvent Copy() => new UnityEvent { listeners = new List<UnityAction>(listeners) };
 	}
 
 	public class UnityEvent<T0>
@@ -34,13 +32,11 @@ namespace UnityEngine.UI
 	public class Graphic : Behaviour
 	{
 		public Color color = Color.white;
-		public bool raycastTarget = true;
 	}
 
 	public class Text : Graphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 	}
 
 	public class Image : Graphic
@@ -90,11 +86,9 @@ namespace UnityEngine.UI
 	public class ScrollRect : Behaviour
 	{
 		public RectTransform content;
-		public float verticalNormalizedPosition = 1f, horizontalNormalizedPosition;
 	}
 
 	public class Outline : Behaviour
 	{
-		public Color effectColor = Color.black;
 	}
 }
