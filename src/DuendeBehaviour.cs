@@ -302,6 +302,7 @@ public class DuendeBehaviour : MonoBehaviour
                                                         duendeAtivo = true;
 
                                                         ativado = true;
+                                                        GameGlobals.globalScript.AtualizaGPS();
 
                                                         int temp = UIBehaviour.uiController.GetCenarioPermitido(true, 0);
 
@@ -367,6 +368,7 @@ public class DuendeBehaviour : MonoBehaviour
                                 {
                                     MenuBehaviour.menuScript._statusDuende += 1;
                                     ativado = true;
+                                    GameGlobals.globalScript.AtualizaGPS();
 
                                     pool = gameController.GetCenarioAtual();
 

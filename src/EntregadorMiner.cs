@@ -493,6 +493,8 @@ public class EntregadorMiner : MonoBehaviour {
         playerScript.AnimarAndando(true);
         playerScript.Flip(false);
         playerScript.spawnando = true;
+        // Counted here, so the first merge into it is counted too.
+        playerScript.spawnando1 = false;
 
         MenuBehaviour.menuScript.AddMinerListaIndice(playerScript.level - 1);
 

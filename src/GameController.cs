@@ -1370,6 +1370,8 @@ public class GameController : MonoBehaviour
 		{
 			GameObject deadminerTemp = deadMiners.GetChild(0).gameObject;
 			deadminerTemp.SetActive(false);
+			// Its next Inicializar is a delivery, which the caller counts, not a merge.
+			deadminerTemp.GetComponent<PersonagensBehaviour>().spawnando = true;
 			return deadminerTemp;
 		}
 		return null;

@@ -112,7 +112,7 @@ public class Loja_Personagens : MonoBehaviour
             else
             {
 
-                // A previously chosen index is kept even when no video is currently available.
+                // A previously chosen index is kept until AtivaAdAleatorio finds no video to offer.
                 if (PlayVideoZoneButton.adScript.CheckSeAlgumVideoDisponivelMineiro() || indiceAd >= 0)
                 {
                     if(indiceAd >= 0)
@@ -777,7 +777,7 @@ public class Loja_Personagens : MonoBehaviour
 
             
             DesativaTodosAds();
-
+            this.indiceAd = -1;
 
             bool botao = PlayVideoZoneButton.adScript.podeAssistir;
            if(PlayVideoZoneButton.adScript.CheckVideoDisponivelAgora() && botao)

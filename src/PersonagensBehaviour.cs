@@ -236,8 +236,8 @@ public class PersonagensBehaviour : MonoBehaviour {
 				} else {
 					GameController.controllerScript.SpawnaGod();
 				}
-				Inicializar(1);
 				myTransform.SetParent(DeadMiner);
+				Inicializar(1);
 				gameObject.SetActive(false);
 				globalController.AtualizaGPS();
 			}

@@ -82,6 +82,7 @@ public class StructPlayerMinerpedia : MonoBehaviour
                     nome.text = "Name:\n" + _name;
                     GPS_texto.text = "Collects:\n" + SaveLoad.saveLoadScript.ConverteTexto(_GPS, true) + " /second.";
                 }
+                descricao.text = _descricao;
                 imagem.sprite = _imagemSprite;
                 imagem.color = Color.white;
                 fundo.Find("Atual").gameObject.GetComponent<Image>().color = Color.white;
@@ -114,6 +115,7 @@ public class StructPlayerMinerpedia : MonoBehaviour
                     nome.text = "Name:\n??????";
                     GPS_texto.text = "Collects:\n?????? /second.";
                 }
+                descricao.text = "??????";
                 // The real sprite is still set; the black colour turns it into a silhouette.
                 imagem.sprite = _imagemSprite;
                 imagem.color = Color.black;
@@ -137,6 +139,7 @@ public class StructPlayerMinerpedia : MonoBehaviour
         // Changed before the retry in the catch, so a retry subtracts 48 a second time.
         indiceGod -= 48;
         EncontraVariaveis();
+        descricao.text = string.Empty;
         GameObject god = GameController.controllerScript.godsPrefab[indiceGod];
         GodsBehaviour godScript = god.GetComponent<GodsBehaviour>();
         if (GameController.controllerScript.CheckIfIndiceGodJaExistiu(indiceGod))

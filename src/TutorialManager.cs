@@ -280,7 +280,6 @@ public class TutorialManager : MonoBehaviour {
 				//EXISTIRÁ NOVOS MINERS
 				player.GetComponent<PersonagensBehaviour>().Inicializar(2);
 
-				GameController.controllerScript.AddNumeroMergesFeitos(1);
 				GameGlobals.globalScript.AtualizaGPS ();
 
 				// Saving is skipped while a load is in progress.

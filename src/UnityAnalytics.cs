@@ -117,7 +117,7 @@ public class UnityAnalytics : MonoBehaviour {
 		if (Application.platform != RuntimePlatform.WindowsEditor){
 			_ganhaEsmeralda["Provedor"] = metodo;
 			
-			Analytics.CustomEvent("Trocar Idioma", _ganhaEsmeralda);
+			Analytics.CustomEvent("Ad Esmeralda", _ganhaEsmeralda);
 		}
 	}
 }

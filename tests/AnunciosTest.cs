@@ -1,8 +1,11 @@
+using System;
+using System.Linq;
 using ChartboostSDK;
 using Soomla;
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.Analytics;
 using Xunit;
 
 /// <summary>Videos, the gem shop, remove ads, the banner ad and the connection check (issue 7).</summary>
@@ -48,7 +51,17 @@ public class AnunciosTest
 		Cenas.lojaPersonagens.AdCompraPlayer(0);
 		Host.Run(1);
 		Assert.Equal(new[] { "VideoContratacao" }, ADCAdManager.Shown);
+
+		// The hour's fifth video: the offer kept for the shop's next opening goes away with it.
 		LimpaRegistros();
+		PlayVideoZoneButton.adScript.vezesAssistidasMineiros = 4;
+		PlayVideoZoneButton.adScript.comecoHoraAd = DateTime.Now.AddMinutes(-59.5);
+		PlayVideoZoneButton.adScript.CalculoPodeAssistir();
+		Cenas.lojaPersonagens.indiceAd = 1;
+		Cenas.lojaPersonagens.AdCompraPlayer(0);
+		Host.Run(1);
+		Assert.False(PlayVideoZoneButton.adScript.podeAssistir);
+		Assert.Equal(-1, Cenas.lojaPersonagens.indiceAd);
 	}
 
 	[Fact]
@@ -61,6 +74,7 @@ public class AnunciosTest
 		Host.Run(2);
 
 		Assert.Equal(1, Cenas.globais.GetEsmeraldasTotal());
+		Assert.Equal("Ad Esmeralda", Analytics.Events.Last().Name);
 		Assert.False(Cenas.lojaShop.botaoAdEsmeralda.interactable);
 		Assert.StartsWith("2h 59min", Cenas.lojaShop.contador.text);
 

@@ -33,10 +33,6 @@ public class AtoresTest
 		Jogo.Comando("resume");
 		Host.Run(2);
 		Assert.True(Cenas.duende.duendePlayer.activeSelf);
-		// The penalty counts from the next GPS update, here a new level-1 miner (1 gold a second).
-		GameController.controllerScript.EntregaMiner(0);
-		Host.Run(1);
-		gps += 1;
 		Assert.Equal(gps * 0.8, GameGlobals.globalScript.GetGPSTotal(), 6);
 		int vistos = MenuBehaviour.menuScript._statusDuende;
 

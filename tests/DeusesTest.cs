@@ -39,8 +39,10 @@ public class DeusesTest
 		Jogo.SemTutorial();
 		Mineiros24(8);
 		double gps24 = PersonagensContainer.CarregarPersonagem(Cenas.gc.GetCaminhoXml()).listaPersonagens[23].GPS;
+		int[] contados = (int[])MenuBehaviour.menuScript._statusNumeroMiners.Clone();
 
 		Fundir();
+		Assert.Equal(contados, MenuBehaviour.menuScript._statusNumeroMiners); // a god is no miner
 		GodsBehaviour deus = Deus();
 		Assert.True(Cenas.gc.temGod);
 		Assert.Equal(1, deus.levelAtual);

@@ -78,12 +78,15 @@ public class MenuTest
 		Host.Run(1);
 		Text nome = Cenas.minerpedia.paiIndividual.transform.Find("ConteudoCard/Nome").GetComponent<Text>();
 		Text gps = Cenas.minerpedia.paiIndividual.transform.Find("ConteudoCard/GPS").GetComponent<Text>();
+		Text descricao = Cenas.minerpedia.paiIndividual.transform.Find("ConteudoCard/Descricao").GetComponent<Text>();
 		Assert.Equal("Nome:\nMineiro 1", nome.text);
+		Assert.Equal("Um mineiro de nível 1 que cava ouro sem parar.", descricao.text);
 		Assert.Contains("1.0", gps.text);
 		Jogo.Comando("click SetaDireita");
 		Assert.Equal("Nome:\nMineiro 2", nome.text);
 		Jogo.Comando("click SetaDireita");
 		Assert.Equal("Nome:\n??????", nome.text);
+		Assert.Equal("??????", descricao.text);
 		Jogo.Comando("click VoltarMenu");
 		Assert.False(Cenas.minerpedia.paiIndividual.activeSelf);
 		// A god's card (slot 48 on) opens too.
@@ -96,16 +99,36 @@ public class MenuTest
 	public void EstatisticasMostramOsTotaisDoJogo()
 	{
 		Jogo.SemTutorial();
-		GameController.controllerScript.EntregaMiner(2);
+		// Each miner counts once at its level: bought, reused from the dead ones, released from a
+		// cart, or made by a merge.
+		GameController gc = GameController.controllerScript;
+		gc.EntregaMiner(0);
+		gc.EntregaMiner(0);
+		Host.Run(1);
+		PersonagensBehaviour[] uns = Cenas.pools[0].GetComponentsInChildren<PersonagensBehaviour>();
+		uns[0].Fundir(uns[1].gameObject);
+		Host.Run(8);
+		gc.EntregaMiner(0);
+		Cenas.entregador.ComecaCarroContagem();
+		Host.Run(10.5f);
+		Jogo.Comando("tap 3.1 -3");
+		Host.Run(3);
+		PersonagensBehaviour[] m = Cenas.pools[0].GetComponentsInChildren<PersonagensBehaviour>();
+		m[2].Fundir(m[1].gameObject);
+		Host.Run(1);
+		m[0].Fundir(m[2].gameObject);
+		Host.Run(8);
+		gc.EntregaMiner(2);
 		Host.Run(8); // past the new-miner reveal
 		AbreMenu("AbreEstatisticas");
 		Host.Run(0.2f);
 		Text[] s = Cenas.menu.statusLista;
-		Assert.Equal("GPS Atual:  6", s[0].text);
+		Assert.Equal("GPS Atual:  12", s[0].text);
 		Assert.StartsWith("Gold Total: ", s[5].text);
 		Assert.Equal("Mineiro mais alto conhecido: 3", s[7].text);
 		Assert.Equal("Total de Esmeraldas: 0", s[9].text);
 		Assert.StartsWith("Mineiro 1:\nMineiro 2:\nMineiro 3:\n???????\n", Cenas.menu.textoPersonagens.text);
+		Assert.StartsWith("4\n2\n2\n0\n", Cenas.menu.comprasTodosPersonagens.text);
 	}
 
 	[Fact]

@@ -28,7 +28,10 @@ public class TutorialTest
 		Faz("click TutorialOK");
 		Faz("click BotaoContrate");
 		Faz("click TutorialOK");
-		Faz("click Gold_Comprar");
+		double ouro = GameGlobals.globalScript.GetGoldTotal();
+		Jogo.Comando("click Gold_Comprar");
+		Assert.Equal(ouro - 640, GameGlobals.globalScript.GetGoldTotal());
+		Host.Run(1);
 		Assert.Equal(5, TutorialManager.instance.indiceTutorial);
 
 		// Restarted at step 5: the tutorial goes back to the merge popup (7), the two miners kept.
@@ -40,6 +43,7 @@ public class TutorialTest
 		Transform[] dois = GameGlobals.globalScript.GetTransformMinersTutorial();
 		Faz("drag " + P(dois[0].position) + " " + P(dois[1].position), 6);
 		Assert.Equal(10, TutorialManager.instance.indiceTutorial);
+		Assert.Equal(1, GameController.controllerScript.GetNumeroMergesFeitos()); // one merge on the power bar
 		Faz("click TutorialOK");
 		Faz("click BotaoUpgrades");
 		Faz("click Card_Upgrade4/Gold_Comprar");
