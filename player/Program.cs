@@ -64,8 +64,9 @@ public static class Program
 				Host.Frame();
 				break;
 			case "click":
-				Button b = Clicaveis<Button>().FirstOrDefault(x => Bate(x, c[1]));
-				if (b == null) { Console.WriteLine("no active button " + c[1]); break; }
+				string nome = string.Join(" ", c.Skip(1));
+				Button b = Clicaveis<Button>().FirstOrDefault(x => Bate(x, nome));
+				if (b == null) { Console.WriteLine("no active button " + nome); break; }
 				b.onClick.Invoke();
 				Host.Frame();
 				break;
@@ -73,12 +74,14 @@ public static class Program
 				foreach (Button x in Clicaveis<Button>()) Console.WriteLine("button " + Caminho(x.transform));
 				break;
 			case "set":
-				Scrollbar s = Clicaveis<Scrollbar>().FirstOrDefault(x => Bate(x, c[1]));
-				if (s == null) { Console.WriteLine("no active scrollbar " + c[1]); break; }
-				s.value = F(c[2]);
+				string barra = string.Join(" ", c.Skip(1).SkipLast(1));
+				Scrollbar s = Clicaveis<Scrollbar>().FirstOrDefault(x => Bate(x, barra));
+				if (s == null) { Console.WriteLine("no active scrollbar " + barra); break; }
+				s.value = F(c[c.Length - 1]);
 				Host.Frame();
 				break;
-			case "key": Host.Key(KeyCode.Escape); Host.Frame(); break;
+			case "key" when c.Length == 2 && c[1] == "escape": Host.Key(KeyCode.Escape); Host.Frame(); break;
+			case "key": Console.WriteLine("unknown key " + string.Join(" ", c.Skip(1))); break;
 			case "pause": Host.Pause(true); Host.Frame(); break;
 			case "resume": Host.Pause(false); Host.Frame(); break;
 			case "quit": Host.Quit(); break;

@@ -20,6 +20,8 @@ public class AtoresTest
 	public void DuendeDeUmaAgendaNovaVemTiraVintePorCentoEDepoisDeEspantadoNaoVoltaNaMesmaHora()
 	{
 		Jogo.SemTutorial();
+		Cenas.duende.AtivarResetDuende();
+		Assert.Contains(Cenas.duende.GetHorasAleatorias(), h => h.Minute != 59);
 		GameController.controllerScript.EntregaMiner(0);
 		Host.Run(1);
 		double gps = GameGlobals.globalScript.GetGPSTotal();

@@ -31,6 +31,9 @@ public class InicioTest
 		Host.Run(3);
 		Assert.Equal(antes + 21, GameGlobals.globalScript.GetGoldTotal());
 		Assert.Equal(" 7.0  Ouros/seg.", Cenas.ui.texto_GPS.text);
+		// A second is 30 frames however long the game runs.
+		Host.Run(1000);
+		Assert.InRange(GameGlobals.globalScript.GetGoldTotal(), antes + 7014, antes + 7021);
 	}
 
 	[Fact]

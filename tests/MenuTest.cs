@@ -45,7 +45,7 @@ public class MenuTest
 		Assert.True(Conquista(2).Find("Face").gameObject.activeSelf);
 		Assert.False(Conquista(4).Find("Face").gameObject.activeSelf);
 		Assert.Equal(100, ((Color32)Conquista(4).Find("Fundo").GetComponent<Image>().color).a);
-		Conquista(2).Find("Face").GetComponent<Button>().onClick.Invoke();
+		Jogo.Comando("click Conquista (2)/Face");
 		Assert.Equal(("Fora daqui!", "Expulse o Mr. Apelão cutucando-o 10 vezes.", "https://play.google.com/store/apps/details?id=YOUR_APP_ID"), FB.Shared.Single());
 
 		// Offline: the no-connection popup, nothing shared.
@@ -186,6 +186,8 @@ public class MenuTest
 		AbreMenu("AbreOpcoes");
 		Jogo.Comando("click ReiniciarJogo");
 		Host.Run(0.2f);
+		Assert.True(Cenas.popups.popUpReiniciarJogo.activeSelf);
+		Jogo.Comando("key foo");
 		Assert.True(Cenas.popups.popUpReiniciarJogo.activeSelf);
 		Jogo.Comando("key escape");
 		Assert.False(Cenas.popups.popUpReiniciarJogo.activeSelf);

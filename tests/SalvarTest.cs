@@ -72,6 +72,7 @@ public class SalvarTest
 		Assert.InRange(LocalNotification.Scheduled.Single().DelaySeconds, 45 * 60 - 1, 45 * 60);
 		GameGlobals.globalScript.ultimoTempo = DateTime.Now.AddMinutes(-30);
 		double semCarta = GameGlobals.globalScript.GetGoldTotal();
+		Jogo.Comando("wait 60"); // in the background nothing of the game runs
 		Jogo.Comando("resume");
 		Host.Run(0.6f);
 		Assert.InRange(GameGlobals.globalScript.GetGoldTotal(), semCarta, semCarta + GameGlobals.globalScript.GetGPSTotal());

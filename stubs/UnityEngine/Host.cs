@@ -18,7 +18,7 @@ namespace UnityEngine
 		internal object wait;
 		internal long tick;
 		internal int frame;
-		internal float until;
+		internal double until;
 		internal bool done;
 	}
 
@@ -42,7 +42,7 @@ namespace UnityEngine
 		static HashSet<MonoBehaviour> awoken = new HashSet<MonoBehaviour>(), started = new HashSet<MonoBehaviour>();
 		static List<MonoBehaviour> pendingStart = new List<MonoBehaviour>();
 		static List<Coroutine> coroutines = new List<Coroutine>();
-		static List<(Object obj, float at)> destroys = new List<(Object, float)>();
+		static List<(Object obj, double at)> destroys = new List<(Object, double)>();
 		static List<AsyncOperation> loads = new List<AsyncOperation>();
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static HashSet<GameObject> assets = new HashSet<GameObject>();
@@ -57,6 +57,10 @@ namespace UnityEngine
 		public static bool QuitRequested { get; internal set; }
 		public static List<string> OpenedUrls = new List<string>();
 		public const float FrameTime = 1f / 30f;
+		/// <summary>The clock in seconds, the frame count times the step: 30 frames make a second at any time.</summary>
+		static double Clock => Time.frameCount / 30.0;
+		/// <summary>In the background (between Pause(true) and Pause(false)) no frame runs.</summary>
+		static bool paused;
 
 		public static void RegisterScene(string name, Action builder) { scenes[name] = builder; }
 
@@ -67,7 +71,7 @@ namespace UnityEngine
 			objects.Clear(); monos.Clear(); awoken.Clear(); started.Clear(); pendingStart.Clear();
 			coroutines.Clear(); destroys.Clear(); loads.Clear(); assets.Clear();
 			pendingLoad = null; QuitRequested = false; OpenedUrls.Clear();
-			Time.time = 0; Time.frameCount = 0;
+			Time.time = 0; Time.frameCount = 0; paused = false;
 			Application.persistentDataPath = dataPath;
 			Application.systemLanguage = language;
 			PlayerPrefs.Load();
@@ -102,8 +106,9 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
+			if (paused) return;
 			Time.frameCount++;
-			Time.time += FrameTime;
+			Time.time = (float)Clock;
 			RunStarts();
 			foreach (MonoBehaviour m in monos.ToList())
 				if (started.Contains(m) && Live(m) && m.enabled) Send(m, "Update");
@@ -115,7 +120,7 @@ namespace UnityEngine
 				if (!c.done && c.wait is WaitForEndOfFrame && c.tick < mark) Step(c);
 			coroutines.RemoveAll(c => c.done);
 			foreach (var d in destroys.ToList())
-				if (d.at <= Time.time) { destroys.Remove(d); Kill(d.obj); }
+				if (d.at <= Clock) { destroys.Remove(d); Kill(d.obj); }
 			foreach (AsyncOperation op in loads.ToList())
 			{
 				op._progress = Math.Min(0.9f, op._progress + 0.15f);
@@ -133,6 +138,7 @@ namespace UnityEngine
 
 		public static void Pause(bool pause)
 		{
+			paused = pause;
 			foreach (MonoBehaviour m in monos.ToList()) if (awoken.Contains(m) && Live(m)) Send(m, "OnApplicationPause", pause);
 		}
 
@@ -222,11 +228,11 @@ namespace UnityEngine
 			foreach (Transform ch in t.children.ToList()) Collect(ch, list, false);
 		}
 
-		internal static void ScheduleDestroy(Object o, float t) { destroys.Add((o, Time.time + t)); }
+		internal static void ScheduleDestroy(Object o, float t) { destroys.Add((o, Clock + t)); }
 
 		/// <summary>Destroyed this frame (in Awake, say): Unity then never sends it Start.</summary>
 		static bool Destruindo(MonoBehaviour m) =>
-			destroys.Any(d => d.at <= Time.time && (d.obj == (object)m || m.transform.SelfAndAncestors().Any(t => d.obj == (object)t.gameObject)));
+			destroys.Any(d => d.at <= Clock && (d.obj == (object)m || m.transform.SelfAndAncestors().Any(t => d.obj == (object)t.gameObject)));
 
 		static void Kill(Object o)
 		{
@@ -307,7 +313,7 @@ namespace UnityEngine
 		{
 			switch (c.wait)
 			{
-				case WaitForSeconds _: return Time.time >= c.until - 1e-4f;
+				case WaitForSeconds _: return Clock >= c.until - 1e-6;
 				case AsyncOperation op: return op.isDone;
 				case Coroutine other: return other.done;
 				default: return true;
@@ -334,7 +340,7 @@ namespace UnityEngine
 				c.wait = y;
 				c.tick = tick;
 				c.frame = Time.frameCount;
-				if (y is WaitForSeconds w) c.until = Time.time + w.seconds;
+				if (y is WaitForSeconds w) c.until = Clock + w.seconds;
 				return;
 			}
 		}

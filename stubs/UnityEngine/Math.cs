@@ -112,7 +112,7 @@ namespace UnityEngine
 	{
 		internal static System.Random rnd = new System.Random(1);
 		public static void InitState(int seed) { rnd = new System.Random(seed); }
-		public static int Range(int min, int max) => max <= min ? min : rnd.Next(min, max);
+		public static int Range(int min, int max) => max < min ? rnd.Next(max, min) : max == min ? min : rnd.Next(min, max);
 		public static float Range(float min, float max) => min + (float)rnd.NextDouble() * (max - min);
 		public static Vector3 insideUnitSphere
 		{
