@@ -15,7 +15,6 @@ public static partial class Cenas
 	static void MainHud()
 	{
 		MainSons();
-		if (hud == null) return;
 
 		ui = hud.gameObject.AddComponent<UIBehaviour>();
 		gc.MainUI = hud.gameObject;
@@ -73,8 +72,8 @@ public static partial class Cenas
 		ui.tempoSegurancaRestante = Texto("TempoSeguranca", hud);
 		ui.tempoSegurancaRestante.gameObject.SetActive(false);
 		ui.dobroX2 = Imagem("IconeDobroX2", hud, false).gameObject;
-		// botaoSeguranca is the "Gold_Comprar" Button of upgrade card 1 (built in MainLojas): the
-		// lead links it there.
+		// botaoSeguranca is the "Gold_Comprar" Button of upgrade card 1 (built in MainLojas):
+		// MainGlobais links it.
 		ui.recriarUniversoIcone = Botao("RecriarUniverso", hud, () => POPUPManager.instance.AtivarPopUpRecriarUniverso(), false).gameObject;
 
 		// God level and its 3 balls (scene 4)

@@ -3,9 +3,9 @@ using UnityEngine.UI;
 
 public static partial class Cenas
 {
-	// Made here for the other parts (GameGlobals is created later, in MainGlobais: the lead sets
-	// globais.lojaPerso/lojaUpgrade, lojaUpgrades.globals and every cards[i].globalScript; the HUD's
-	// UIBehaviour.botaoSeguranca must be botaoSegurancaCard, set below as the HUD is built first).
+	// Made here for the other parts (GameGlobals is created later, in MainGlobais, which sets
+	// globais.lojaPerso/lojaUpgrade, lojaUpgrades.globals, every cards[i].globalScript and the HUD's
+	// UIBehaviour.botaoSeguranca, which is botaoSegurancaCard).
 	public static Loja_Personagens lojaPersonagens;
 	public static Loja_Upgrades lojaUpgrades;
 	public static Cards[] cards = new Cards[11];
@@ -42,7 +42,7 @@ public static partial class Cenas
 		// One card width (the scene held it): the content widens and each card moves by this much.
 		lp.espacamentoRect = lp.espacamentoCards = 300;
 		// The dot on the HUD's miner-shop button: shown while the shop is closed.
-		lp.notificacaoNewPlayer = Imagem("Notificacao_NovoMineiro", hud ?? canvas, false).gameObject;
+		lp.notificacaoNewPlayer = Imagem("Notificacao_NovoMineiro", hud, false).gameObject;
 		Botao("Fechar_Personagens", loja.transform, () => gc.DesativaLojaPersonagem());
 
 		// The card template: Loja_Personagens clones it per miner and wires its buttons itself.
@@ -151,7 +151,6 @@ public static partial class Cenas
 		// The sex card's label ("Atual: Masculino"), written by Loja_Upgrades.AtualizaCardSexoEscrito.
 		Texto("Vantagem:", lu.allCards[8].transform);
 		botaoSegurancaCard = lu.allCards[1].transform.Find("Gold_Comprar").GetComponent<Button>();
-		if (ui != null) ui.botaoSeguranca = botaoSegurancaCard;
 		dp.botaoCompra = lu.allCards[7].transform.Find("Gold_Comprar").GetComponent<Button>();
 		dp._textoTempoRestante = Texto("Tempo_Restante", lu.allCards[7].transform);
 		gc.lojaUpgrades = lu;

@@ -10,10 +10,6 @@ public static partial class Cenas
 	public static MenuBehaviour menu;
 	public static AchievementsManager conquistas;
 	public static MinerPediaController minerpedia;
-	/// <summary>The hand of the tutorial (inactive; also in gc.TutorialManagerGOBJ).</summary>
-	public static TutorialManager tutorialMao;
-	/// <summary>Confirm button of the sex-change popup, already wired to Loja_Upgrades.TrocarSexo.</summary>
-	public static Button trocaSexoSim;
 
 	// Portuguese texts that MenuBehaviour.TrocaIdioma swaps for English, and their translations.
 	static List<Text> menuTextos = new List<Text>();
@@ -110,7 +106,7 @@ public static partial class Cenas
 		Botao("BoaOK", p.transform, () => pm.DesativarPopUpBoa());
 
 		p = pm.popUpTrocaSexo = MenuPopUp("PopUpTrocaSexo", "Trocar o sexo dos personagens por 15 esmeraldas? O jogo será recarregado.", "Change the characters' sex for 15 emeralds? The game will reload.");
-		trocaSexoSim = MenuBotao("TrocaSexoSim", p.transform, () => Loja_Upgrades.upgradeScript.TrocarSexo(), "Sim", "Yes");
+		MenuBotao("TrocaSexoSim", p.transform, () => Loja_Upgrades.upgradeScript.TrocarSexo(), "Sim", "Yes");
 		MenuBotao("TrocaSexoNao", p.transform, () => pm.DesativarPopUpTrocaSexo(), "Não", "No");
 
 		p = pm.popUpReiniciarJogo = MenuPopUp("PopUpReiniciarJogo", "Reiniciar o jogo? Todo o progresso será perdido.", "Restart the game? All progress will be lost.");
@@ -314,7 +310,7 @@ public static partial class Cenas
 		GameObject filho = Obj("MinerMao", mao.transform);
 		SpriteRenderer rf = filho.AddComponent<SpriteRenderer>();
 		rf.sortingOrder = 99;
-		TutorialManager tm = tutorialMao = mao.AddComponent<TutorialManager>();
+		TutorialManager tm = mao.AddComponent<TutorialManager>();
 		tm._renderer = r;
 		tm._rendererFilho = rf;
 		tm.filhoSprite = filho;

@@ -94,13 +94,6 @@ public static partial class Cenas
 		return a;
 	}
 
-	public static AudioSource[] Sons(Transform pai, string nome, int n)
-	{
-		AudioSource[] s = new AudioSource[n];
-		for (int i = 0; i < n; i++) s[i] = Som(Obj(nome + i, pai));
-		return s;
-	}
-
 	public static BoxCollider2D Caixa(GameObject g, float largura, float altura)
 	{
 		BoxCollider2D c = g.AddComponent<BoxCollider2D>();

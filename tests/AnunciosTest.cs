@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.Analytics;
 using Xunit;
 
-/// <summary>Videos, the gem shop, remove ads, the banner ad and the connection check (issue 7).</summary>
+/// <summary>Videos, the gem shop, remove ads, the banner ad and the connection check.</summary>
 public class AnunciosTest
 {
 	static void LimpaRegistros()
@@ -74,7 +74,7 @@ public class AnunciosTest
 		Host.Run(2);
 
 		Assert.Equal(1, Cenas.globais.GetEsmeraldasTotal());
-		Assert.Equal("Ad Esmeralda", Analytics.Events.Last().Name);
+		Assert.Equal("Ad Esmeralda", Analytics.Events.Last());
 		Assert.False(Cenas.lojaShop.botaoAdEsmeralda.interactable);
 		Assert.StartsWith("2h 59min", Cenas.lojaShop.contador.text);
 

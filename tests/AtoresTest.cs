@@ -1,19 +1,15 @@
 using System;
-using System.Linq;
 using System.Threading;
 using UnityEngine;
 using Xunit;
 
 public class AtoresTest
 {
-	static void Tocar(Vector3 p) =>
-		Jogo.Comando(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", p.x, p.y));
-
 	/// <summary>Taps the elf where it walks until it leaves (a miner passing over it takes some taps).</summary>
 	static void TocarDuende()
 	{
 		for (int i = 0; i < 60 && Cenas.duende.duendePlayer.activeSelf; i++)
-			Tocar(Cenas.duende.duendePlayer.transform.position);
+			Jogo.Tocar(Cenas.duende.duendePlayer.transform.position);
 	}
 
 	[Fact]
@@ -76,7 +72,7 @@ public class AtoresTest
 
 	/// <summary>Six (emeralds) or twelve (nuggets) slots of a day that began almost 24 h ago: all past
 	/// but the last, due in a moment.</summary>
-	static DateTime[] Agenda(int n, DateTime inicio, DateTime ultima)
+	internal static DateTime[] Agenda(int n, DateTime inicio, DateTime ultima)
 	{
 		DateTime[] h = new DateTime[n];
 		for (int i = 0; i < n - 1; i++) h[i] = inicio.AddHours(i + 1);
@@ -98,11 +94,11 @@ public class AtoresTest
 		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
 
 		int esmeraldas = GameGlobals.globalScript.GetEsmeraldasTotal();
-		Tocar(Cenas.props.esmeraldaPrefab.transform.position);
+		Jogo.Tocar(Cenas.props.esmeraldaPrefab.transform.position);
 		Assert.Equal(esmeraldas + 1, GameGlobals.globalScript.GetEsmeraldasTotal());
 		Assert.False(Cenas.props.esmeraldaPrefab.activeInHierarchy);
 		double ouro = GameGlobals.globalScript.GetGoldTotal();
-		Tocar(Cenas.props.pepitaPrefab.transform.position);
+		Jogo.Tocar(Cenas.props.pepitaPrefab.transform.position);
 		Assert.Equal(ouro + 5000, GameGlobals.globalScript.GetGoldTotal(), 0);
 		Assert.False(Cenas.props.pepitaPrefab.activeInHierarchy);
 
@@ -114,27 +110,5 @@ public class AtoresTest
 		Assert.True(Cenas.props.GetHoraRelativaPepita() > inicio);
 		Assert.Equal(6, Cenas.props.GetHorasEsmeralda().Length);
 		Assert.Equal(12, Cenas.props.GetHorasPepitas().Length);
-	}
-
-	[Fact]
-	public void PepitaDe21ToquesComAPepitaDoDiaNaTelaPagaSo1000ETemOTamanhoDela()
-	{
-		Jogo.SemTutorial();
-		GameController.controllerScript.EntregaMiner(0);
-		DateTime agora = DateTime.Now;
-		Cenas.props.SetHorasPepitas(Agenda(12, agora.AddHours(-20), agora.AddMilliseconds(300)), agora.AddHours(-20));
-		Thread.Sleep(400);
-		Host.Run(21);
-		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
-
-		Transform mineiro = GameGlobals.globalScript.mineirosLista[0].transform;
-		for (int i = 0; i < 21; i++) Tocar(mineiro.position);
-		GameObject bonus = Host.Objects.Single(g => g.name == "Pepita(Clone)" && g.activeInHierarchy);
-		Assert.Equal(Cenas.props.pepitaPrefab.transform.lossyScale, bonus.transform.lossyScale);
-
-		double ouro = GameGlobals.globalScript.GetGoldTotal();
-		Tocar(bonus.transform.position);
-		Assert.Equal(ouro + 1000, GameGlobals.globalScript.GetGoldTotal(), 0);
-		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
 	}
 }

@@ -1,4 +1,6 @@
+using System;
 using System.Linq;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -21,8 +23,7 @@ public class CenariosTest
 		gc.EntregaMiner(5);
 		Host.Run(1);
 		PersonagensBehaviour[] seis = Mineiros(0, 6);
-		Vector3 a = seis[0].transform.position, b = seis[1].transform.position;
-		Jogo.Comando(string.Format(System.Globalization.CultureInfo.InvariantCulture, "drag {0} {1} {2} {3}", a.x, a.y, b.x, b.y));
+		Jogo.Arrastar(seis[0].transform.position, seis[1].transform.position);
 		// The merged miner walks down and arrives in scene 1's view, which has slid up meanwhile.
 		for (int f = 0; f < 360 && Mineiros(1, 7).Length == 0; f++) Host.Frame();
 		Assert.InRange(Mineiros(1, 7).Single().transform.localPosition.y, -6.4f, 6.4f);
@@ -54,10 +55,10 @@ public class CenariosTest
 		Assert.Equal(0f, gc.cenariosTransform.localPosition.y, 2);
 	}
 
-	static void Toca(Component c) =>
-		Jogo.Comando(string.Format(System.Globalization.CultureInfo.InvariantCulture, "tap {0} {1}", c.transform.position.x, c.transform.position.y));
+	static void Toca(Component c) => Jogo.Tocar(c.transform.position);
 
-	static GameObject[] Pepitas() => Host.Objects.Where(g => g.activeInHierarchy && g.CompareTag("PepitaProps")).ToArray();
+	/// <summary>The nuggets on screen but the day's one.</summary>
+	static GameObject[] Pepitas() => Host.Objects.Where(g => g.activeInHierarchy && g.CompareTag("PepitaProps") && g != Cenas.props.pepitaPrefab).ToArray();
 
 	[Fact]
 	public void VinteEUmToquesNoMesmoMineiroDaoUmaPepitaDeMilEOutroMineiroZeraASequencia()
@@ -65,7 +66,12 @@ public class CenariosTest
 		Jogo.SemTutorial();
 		Cenas.gc.EntregaMiner(0);
 		Cenas.gc.EntregaMiner(0);
-		Host.Run(1);
+		// The day's nugget is on screen too.
+		DateTime agora = DateTime.Now;
+		Cenas.props.SetHorasPepitas(AtoresTest.Agenda(12, agora.AddHours(-20), agora.AddMilliseconds(300)), agora.AddHours(-20));
+		Thread.Sleep(400);
+		Host.Run(21);
+		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
 		PersonagensBehaviour[] m = Mineiros(0, 1);
 		// 20 taps on one miner, one on another: the streak starts over and 21 more give no nugget yet.
 		for (int i = 0; i < 20; i++) Toca(m[0]);
@@ -75,12 +81,14 @@ public class CenariosTest
 		Toca(m[0]);
 		GameObject pepita = Assert.Single(Pepitas());
 		Assert.Equal(1f, Mathf.Abs(pepita.transform.position.x - m[0].transform.position.x), 1);
+		Assert.Equal(Cenas.props.pepitaPrefab.transform.lossyScale, pepita.transform.lossyScale);
 
 		double antes = GameGlobals.globalScript.GetGoldTotal();
 		Toca(pepita.transform);
 		Host.Run(0.1f);
 		Assert.Empty(Pepitas());
 		Assert.InRange(GameGlobals.globalScript.GetGoldTotal() - antes, 1000, 1002);
+		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);
 	}
 
 	[Fact]

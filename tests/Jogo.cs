@@ -45,4 +45,19 @@ public static class Jogo
 	}
 
 	public static void Comando(string linha) => Program.Comando(linha.Split(' '));
+
+	static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
+
+	/// <summary>The player's tap at a world point.</summary>
+	public static void Tocar(Vector3 p) => Comando("tap " + P(p));
+
+	/// <summary>The player's drag from one world point to another.</summary>
+	public static void Arrastar(Vector3 de, Vector3 para) => Comando("drag " + P(de) + " " + P(para));
+
+	/// <summary>Whether the popup shows a few frames on (POPUPManager.AtivaObjeto waits two ends of frame).</summary>
+	public static bool Popup(string nome)
+	{
+		Host.Run(0.1f);
+		return Cenas.popupsRaiz.Find(nome).gameObject.activeSelf;
+	}
 }

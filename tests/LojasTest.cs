@@ -5,13 +5,6 @@ using Xunit;
 /// <summary>Jobs "miner shop", "upgrade cards", "guard cards", "2x production boost" and "changing sex".</summary>
 public class LojasTest
 {
-	/// <summary>Whether the popup shows a few frames on (POPUPManager.AtivaObjeto waits two ends of frame).</summary>
-	static bool Popup(string nome)
-	{
-		Host.Run(0.1f);
-		return Cenas.popupsRaiz.Find(nome).gameObject.activeSelf;
-	}
-
 	static GameGlobals G => GameGlobals.globalScript;
 
 	[Fact]
@@ -34,13 +27,13 @@ public class LojasTest
 		Assert.Equal(2, G.GetEsmeraldasTotal());
 		Assert.Equal(mineiros + 2, G.GetPlayersInPool(0));
 		Jogo.Comando("click Card_Mineiro(Clone)/Esmeralda_Comprar");
-		Assert.True(Popup("PopUpSemGold"));
+		Assert.True(Jogo.Popup("PopUpSemGold"));
 		Assert.Equal(2, G.GetEsmeraldasTotal());
 		Jogo.Comando("click SemGoldOK");
 
 		G.AddGold(-G.GetGoldTotal());
 		Jogo.Comando("click Card_Mineiro(Clone)/Gold_Comprar");
-		Assert.True(Popup("PopUpSemGold"));
+		Assert.True(Jogo.Popup("PopUpSemGold"));
 		Assert.Equal(mineiros + 2, G.GetPlayersInPool(0));
 		Jogo.Comando("click SemGoldOK");
 
@@ -49,7 +42,7 @@ public class LojasTest
 			GameController.controllerScript.EntregaMiner(0);
 		double cheio = G.GetGoldTotal();
 		Jogo.Comando("click Card_Mineiro(Clone)/Gold_Comprar");
-		Assert.True(Popup("PopUpSemEspaco"));
+		Assert.True(Jogo.Popup("PopUpSemEspaco"));
 		Assert.Equal(cheio, G.GetGoldTotal(), 0);
 	}
 
@@ -61,7 +54,7 @@ public class LojasTest
 		G.AddGold(1e8);
 		double ouro = G.GetGoldTotal();
 		Jogo.Comando("click Card_Upgrade5/Esmeralda_Comprar");
-		Assert.True(Popup("PopUpSemGold"));
+		Assert.True(Jogo.Popup("PopUpSemGold"));
 		Jogo.Comando("click SemGoldOK");
 
 		// Card 4 (seconds between carts): 5000, 15000, ..., 1500000 in gold, then 50 emeralds.
@@ -150,7 +143,7 @@ public class LojasTest
 		Jogo.Comando("click BotaoUpgrades");
 		Jogo.Comando("click Card_Upgrade7/Gold_Comprar");
 		Jogo.Comando("click Producao1");
-		Assert.True(Popup("PopUpSemGold"));
+		Assert.True(Jogo.Popup("PopUpSemGold"));
 		Jogo.Comando("click SemGoldOK");
 
 		G.AddEsmeraldas(12);
@@ -181,11 +174,11 @@ public class LojasTest
 		Jogo.SemTutorial();
 		Jogo.Comando("click BotaoUpgrades");
 		Jogo.Comando("click Card_Upgrade8/Gold_Comprar");
-		Assert.True(Popup("PopUpTrocaSexo"));
+		Assert.True(Jogo.Popup("PopUpTrocaSexo"));
 		G.AddEsmeraldas(14);
 		Jogo.Comando("click TrocaSexoSim");
-		Assert.True(Popup("PopUpSemGold"));
-		Assert.False(Popup("PopUpTrocaSexo"));
+		Assert.True(Jogo.Popup("PopUpSemGold"));
+		Assert.False(Jogo.Popup("PopUpTrocaSexo"));
 		Assert.True(G.sexoMasc);
 
 		G.AddEsmeraldas(1);

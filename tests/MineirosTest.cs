@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -6,15 +5,10 @@ using Xunit;
 /// <summary>Jobs "delivery carts", "drag and merge" and "the new-miner reveal".</summary>
 public class MineirosTest
 {
-	static string P(Vector3 v) => v.x.ToString(CultureInfo.InvariantCulture) + " " + v.y.ToString(CultureInfo.InvariantCulture);
-
 	/// <summary>The active miners of a scene's pool.</summary>
 	static PersonagensBehaviour[] Mineiros(int cena = 0) => Cenas.pools[cena].GetComponentsInChildren<PersonagensBehaviour>();
 
-	static void Arrastar(PersonagensBehaviour de, PersonagensBehaviour para) =>
-		Jogo.Comando("drag " + P(de.transform.position) + " " + P(para.transform.position));
-
-	static bool Popup(string nome) => Cenas.popupsRaiz.Find(nome).gameObject.activeSelf;
+	static void Arrastar(PersonagensBehaviour de, PersonagensBehaviour para) => Jogo.Arrastar(de.transform.position, para.transform.position);
 
 	[Fact]
 	public void CarrinhoChegaACada10sSoltaUmMineiroNaCena0EAFilaVoltaAoReiniciar()
@@ -46,7 +40,7 @@ public class MineirosTest
 			GameController.controllerScript.EntregaMiner(0);
 		Host.Run(1);
 		Jogo.Comando("tap 3.1 -3");
-		Assert.True(Popup("PopUpSemEspaco"));
+		Assert.True(Jogo.Popup("PopUpSemEspaco"));
 		Assert.Equal(9, e.listaAtivos.Count);
 
 		int[] indices = (int[])e.indices.Clone();
@@ -76,7 +70,7 @@ public class MineirosTest
 
 		// A short tap does not move a miner.
 		Vector3 antes = a.transform.position;
-		Jogo.Comando("tap " + P(antes));
+		Jogo.Tocar(antes);
 		Assert.Equal(antes, a.transform.position);
 
 		int merges = MenuBehaviour.menuScript._statusMerge;

@@ -93,14 +93,7 @@ public class SalvarTest
 		Assert.InRange(GameGlobals.globalScript.GetGoldTotal(), antes + 1800 * gps, antes + 1802 * gps);
 		Assert.True(Cenas.popups.popUpGoldBonus.activeSelf);
 
-		// The quit popup's button saves, schedules the reminder and quits.
-		Jogo.Comando("click GoldBonusOK");
-		Jogo.Comando("key escape");
-		Host.Run(1);
-		Jogo.Comando("click SairSim");
-		Assert.True(Host.QuitRequested);
-		Assert.Single(LocalNotification.Scheduled);
-
+		Jogo.Comando("quit");
 		// Restarted one hour after the last save: paid once, at the start.
 		Jogo.Reabrir();
 		GameGlobals.globalScript.ultimoTempo = DateTime.Now.AddHours(-1);

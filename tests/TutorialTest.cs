@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,8 +10,6 @@ public class TutorialTest
 		Jogo.Comando(comando);
 		Host.Run(segundos);
 	}
-
-	static string P(Vector3 v) => string.Format(CultureInfo.InvariantCulture, "{0} {1}", v.x, v.y);
 
 	[Fact]
 	public void MineirasRecarregamOMainEOTutorialVaiAteOFimRetomandoOPassoSalvo()
@@ -41,14 +38,16 @@ public class TutorialTest
 		Assert.True(Cenas.popups.popUpTutorial.activeSelf);
 		Faz("click TutorialOK");
 		Transform[] dois = GameGlobals.globalScript.GetTransformMinersTutorial();
-		Faz("drag " + P(dois[0].position) + " " + P(dois[1].position), 6);
+		Jogo.Arrastar(dois[0].position, dois[1].position);
+		Host.Run(6);
 		Assert.Equal(10, TutorialManager.instance.indiceTutorial);
 		Assert.Equal(1, GameController.controllerScript.GetNumeroMergesFeitos()); // one merge on the power bar
 		Faz("click TutorialOK");
 		Faz("click BotaoUpgrades");
 		Faz("click Card_Upgrade4/Gold_Comprar");
 		Faz("click SemGoldOK", 2);
-		Faz("tap " + P(TutorialManager.instance.pepitaTransform.position), 2);
+		Jogo.Tocar(TutorialManager.instance.pepitaTransform.position);
+		Host.Run(2);
 		Assert.Equal(15, TutorialManager.instance.indiceTutorial);
 		Faz("click TutorialOK");
 		Faz("click BotaoUpgrades");

@@ -1,5 +1,5 @@
-// Stand-in for Soomla Grow (Grow.Highway, Grow.Sync). Initialize only records that it ran (and the
-// sync flags) and logs it; no event is raised.
+// Stand-in for Soomla Grow (Grow.Highway, Grow.Sync). Initialize only logs that it ran (and the sync
+// flags); no event is raised.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,11 +8,8 @@ namespace Grow.Highway
 {
 	public static class GrowHighway
 	{
-		public static bool Initialized;
-
 		public static void Initialize()
 		{
-			Initialized = true;
 			Debug.Log("[Grow] GrowHighway initialised");
 		}
 	}
@@ -29,15 +26,8 @@ namespace Grow.Sync
 {
 	public static class GrowSync
 	{
-		public static bool Initialized;
-		public static bool ModelSync;
-		public static bool StateSync;
-
 		public static void Initialize(bool modelSync, bool stateSync)
 		{
-			Initialized = true;
-			ModelSync = modelSync;
-			StateSync = stateSync;
 			Debug.Log("[Grow] GrowSync initialised (model " + modelSync + ", state " + stateSync + ")");
 		}
 	}

@@ -8,9 +8,7 @@ public class LocalNotification
 {
 	public enum NotificationExecuteMode
 	{
-		Inexact,
-		Exact,
-		ExactAndAllowWhileIdle
+		Exact
 	}
 
 	public static List<(int Id, long DelaySeconds, string Title, string Message)> Scheduled = new List<(int, long, string, string)>();

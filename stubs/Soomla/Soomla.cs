@@ -1,5 +1,5 @@
-// Stand-in for Soomla Store (Soomla, Soomla.Store), the billing service. Initialize keeps the game's
-// catalogue (its IStoreAssets) and fills StoreInfo.Goods, then raises OnSoomlaStoreInitialized.
+// Stand-in for Soomla Store (Soomla, Soomla.Store), the billing service. Initialize fills
+// StoreInfo.Goods from the game's catalogue (its IStoreAssets), then raises OnSoomlaStoreInitialized.
 // BuyItem answers unpaid: it records the item id in StoreInventory.Requested, logs that it was not
 // paid and raises no purchase event; only a test's own call can raise StoreEvents.OnItemPurchased.
 using System;
@@ -30,13 +30,8 @@ namespace Soomla.Store
 
 	public class MarketItem
 	{
-		public string ProductId;
-		public double Price;
-
 		public MarketItem(string productId, double price)
 		{
-			ProductId = productId;
-			Price = price;
 		}
 	}
 
@@ -46,18 +41,13 @@ namespace Soomla.Store
 
 	public class PurchaseWithMarket : PurchaseType
 	{
-		public MarketItem MarketItem;
-
 		public PurchaseWithMarket(MarketItem marketItem)
 		{
-			MarketItem = marketItem;
 		}
 	}
 
 	public abstract class VirtualItem
 	{
-		public string Name;
-		public string Description;
 		public string ID;
 
 		public string ItemId
@@ -67,20 +57,15 @@ namespace Soomla.Store
 
 		protected VirtualItem(string name, string description, string itemId)
 		{
-			Name = name;
-			Description = description;
 			ID = itemId;
 		}
 	}
 
 	public abstract class PurchasableVirtualItem : VirtualItem
 	{
-		public PurchaseType PurchaseType;
-
 		protected PurchasableVirtualItem(string name, string description, string itemId, PurchaseType purchaseType)
 			: base(name, description, itemId)
 		{
-			PurchaseType = purchaseType;
 		}
 	}
 
@@ -126,11 +111,8 @@ namespace Soomla.Store
 
 	public static class SoomlaStore
 	{
-		public static IStoreAssets StoreAssets;
-
 		public static void Initialize(IStoreAssets storeAssets)
 		{
-			StoreAssets = storeAssets;
 			StoreInfo.Goods = new List<VirtualGood>(storeAssets.GetGoods());
 			SoomlaUtils.LogDebug("SoomlaStore", "initialised with " + StoreInfo.Goods.Count + " goods");
 			if (StoreEvents.OnSoomlaStoreInitialized != null)

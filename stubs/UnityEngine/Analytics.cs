@@ -1,5 +1,5 @@
 // Stand-in for Unity Analytics (UnityEngine.Analytics). CustomEvent sends nothing: it records the
-// event name and a copy of its data in Events, logs it and answers Ok.
+// event name in Events, logs it with its data and answers Ok.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,13 +12,12 @@ namespace UnityEngine.Analytics
 
 	public static class Analytics
 	{
-		public static List<(string Name, Dictionary<string, object> Data)> Events = new List<(string, Dictionary<string, object>)>();
+		public static List<string> Events = new List<string>();
 
 		public static AnalyticsResult CustomEvent(string customEventName, IDictionary<string, object> eventData)
 		{
-			Dictionary<string, object> copia = eventData == null ? new Dictionary<string, object>() : new Dictionary<string, object>(eventData);
-			Events.Add((customEventName, copia));
-			Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", copia.Select(p => p.Key + "=" + p.Value)) + "}");
+			Events.Add(customEventName);
+			Debug.Log("[Analytics] " + customEventName + " {" + string.Join(", ", eventData.Select(p => p.Key + "=" + p.Value)) + "}");
 			return AnalyticsResult.Ok;
 		}
 	}

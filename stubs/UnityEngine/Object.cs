@@ -58,7 +58,6 @@ namespace UnityEngine
 		public Transform transform { get; internal set; }
 		public GameObject gameObject => this;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] types)
 		{
 			this.name = name;
@@ -110,10 +109,7 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public bool CompareTag(string t) => gameObject.tag == t;
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type t) => gameObject.GetComponent(t);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		/// <summary>Copy of this component's state for a clone; references are remapped by the host.</summary>
 		internal virtual Component CloneFor(GameObject g) => (Component)MemberwiseClone();
 	}
@@ -155,7 +151,6 @@ namespace UnityEngine
 		}
 		public void StopCoroutine(string methodName) => Host.StopCoroutines(this, c => c.name == methodName);
 		public void StopCoroutine(Coroutine routine) { if (routine != null) Host.StopCoroutines(this, c => c == routine); }
-		public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(this, c => c.stack.Contains(routine));
 		public void StopAllCoroutines() => Host.StopCoroutines(this, c => true);
 	}
 
@@ -273,6 +268,6 @@ namespace UnityEngine
 
 	public class RectTransform : Transform
 	{
-		public Vector2 offsetMin, offsetMax, anchoredPosition, sizeDelta;
+		public Vector2 offsetMin, offsetMax, anchoredPosition;
 	}
 }

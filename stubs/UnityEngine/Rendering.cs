@@ -8,7 +8,6 @@ namespace UnityEngine
 {
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		public int sortingOrder;
 		public Material material = new Material();
 		internal override Component CloneFor(GameObject g)
@@ -40,7 +39,6 @@ namespace UnityEngine
 		public void SetBool(string n, bool v) => bools[n] = v;
 		public bool GetBool(string n) => bools.TryGetValue(n, out bool v) && v;
 		public void SetFloat(string n, float v) => floats[n] = v;
-		public float GetFloat(string n) => floats.TryGetValue(n, out float v) ? v : 0f;
 		public void SetTrigger(string n) => lastTrigger = n;
 		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layer) => new AnimatorStateInfo { animator = this };
 		internal override Component CloneFor(GameObject g)

@@ -17,8 +17,8 @@ namespace UnityEngine
 		public static float deltaTime => Host.FrameTime;
 	}
 
-	public enum KeyCode { None = 0, Escape = 27 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
 	public struct Touch
 	{
 		public int fingerId;
@@ -83,7 +83,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum SystemLanguage { English = 10, Portuguese = 28, Unknown = 42 }
+	public enum SystemLanguage { English = 10, Portuguese = 28 }
 	public enum RuntimePlatform { WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
 
 	public static class Application
@@ -183,18 +183,11 @@ namespace UnityEngine
 		}
 		internal override float Reach { get { Vector3 s = transform.lossyScale; return Math.Min(Math.Abs(size.x * s.x), Math.Abs(size.y * s.y)) / 2f; } }
 	}
-	public class CircleCollider2D : Collider2D
-	{
-		public float radius = 0.5f;
-		internal override float Reach => radius * Math.Abs(transform.lossyScale.x);
-		internal override bool Contains(Vector2 p) => Vector2.Distance(p, center) <= Reach;
-	}
 	public class Rigidbody2D : Component { public bool isKinematic; }
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; internal set; }
-		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
 	public static class Physics2D
@@ -220,8 +213,5 @@ namespace UnityEngine
 
 		public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
 			Active(layerMask).Where(c => c.Contains(point) || Vector2.Distance(point, c.center) <= radius + c.Reach).ToArray();
-
-		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers) =>
-			OverlapCircleAll(point, radius, layerMask).FirstOrDefault();
 	}
 }

@@ -17,7 +17,6 @@ public static class Vungle
 {
 	public static bool Available = true;
 	public static bool Completed = true;
-	public static bool Initialized;
 	public static List<string> Shown = new List<string>();
 
 	public static event Action onAdStartedEvent;
@@ -26,7 +25,6 @@ public static class Vungle
 
 	public static void init(string androidAppId, string iosAppId, string winAppId)
 	{
-		Initialized = true;
 		Debug.Log("[Vungle] init " + androidAppId);
 	}
 
