@@ -81,7 +81,7 @@ public static class Program
 				break;
 			case "key" when c.Length == 2 && c[1] == "escape": Host.Key(KeyCode.Escape); Host.Frame(); break;
 			case "key": Console.WriteLine("unknown key " + string.Join(" ", c.Skip(1))); break;
-			case "pause": Host.Pause(true); Host.Frame(); break;
+			case "pause": Host.Pause(true); break;
 			case "resume": Host.Pause(false); Host.Frame(); break;
 			case "quit": Host.Quit(); break;
 			default: Console.WriteLine("unknown command " + c[0]); break;

@@ -70,24 +70,14 @@ public class AtoresTest
 		Assert.Equal(antes + pago, GameGlobals.globalScript.GetGoldTotal(), 0);
 	}
 
-	/// <summary>Six (emeralds) or twelve (nuggets) slots of a day that began almost 24 h ago: all past
-	/// but the last, due in a moment.</summary>
-	internal static DateTime[] Agenda(int n, DateTime inicio, DateTime ultima)
-	{
-		DateTime[] h = new DateTime[n];
-		for (int i = 0; i < n - 1; i++) h[i] = inicio.AddHours(i + 1);
-		h[n - 1] = ultima;
-		return h;
-	}
-
 	[Fact]
 	public void EsmeraldaEPepitaVemNaHoraPagamEUmNovoDiaEAgendadoQuandoOAtualAcaba()
 	{
 		Jogo.SemTutorial();
 		DateTime agora = DateTime.Now;
 		DateTime inicio = agora.AddHours(-24).AddSeconds(8); // the day ends in 8 s
-		Cenas.props.SetHorasEsmeralda(Agenda(6, inicio, agora.AddMilliseconds(300)), inicio);
-		Cenas.props.SetHorasPepitas(Agenda(12, inicio, agora.AddMilliseconds(300)), inicio);
+		Cenas.props.SetHorasEsmeralda(Jogo.Agenda(6, inicio, agora.AddMilliseconds(300)), inicio);
+		Cenas.props.SetHorasPepitas(Jogo.Agenda(12, inicio, agora.AddMilliseconds(300)), inicio);
 		Thread.Sleep(400);
 		Host.Run(21);
 		Assert.True(Cenas.props.esmeraldaPrefab.activeInHierarchy);

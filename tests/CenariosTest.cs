@@ -68,7 +68,7 @@ public class CenariosTest
 		Cenas.gc.EntregaMiner(0);
 		// The day's nugget is on screen too.
 		DateTime agora = DateTime.Now;
-		Cenas.props.SetHorasPepitas(AtoresTest.Agenda(12, agora.AddHours(-20), agora.AddMilliseconds(300)), agora.AddHours(-20));
+		Cenas.props.SetHorasPepitas(Jogo.Agenda(12, agora.AddHours(-20), agora.AddMilliseconds(300)), agora.AddHours(-20));
 		Thread.Sleep(400);
 		Host.Run(21);
 		Assert.True(Cenas.props.pepitaPrefab.activeInHierarchy);

@@ -54,6 +54,16 @@ public static class Jogo
 	/// <summary>The player's drag from one world point to another.</summary>
 	public static void Arrastar(Vector3 de, Vector3 para) => Comando("drag " + P(de) + " " + P(para));
 
+	/// <summary>Six (emeralds) or twelve (nuggets) slots of a day that began at inicio, one an hour:
+	/// all past but the last, ultima, due in a moment.</summary>
+	public static DateTime[] Agenda(int n, DateTime inicio, DateTime ultima)
+	{
+		DateTime[] h = new DateTime[n];
+		for (int i = 0; i < n - 1; i++) h[i] = inicio.AddHours(i + 1);
+		h[n - 1] = ultima;
+		return h;
+	}
+
 	/// <summary>Whether the popup shows a few frames on (POPUPManager.AtivaObjeto waits two ends of frame).</summary>
 	public static bool Popup(string nome)
 	{

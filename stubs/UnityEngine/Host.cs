@@ -56,9 +56,10 @@ namespace UnityEngine
 		public static string CurrentScene { get; private set; }
 		public static bool QuitRequested { get; internal set; }
 		public static List<string> OpenedUrls = new List<string>();
-		public const float FrameTime = 1f / 30f;
-		/// <summary>The clock in seconds, the frame count times the step: 30 frames make a second at any time.</summary>
-		static double Clock => Time.frameCount / 30.0;
+		const int FramesPerSecond = 30;
+		public const float FrameTime = 1f / FramesPerSecond;
+		/// <summary>The clock in seconds, from the frame count: 30 frames make a second at any time.</summary>
+		static double Clock => Time.frameCount / (double)FramesPerSecond;
 		/// <summary>In the background (between Pause(true) and Pause(false)) no frame runs.</summary>
 		static bool paused;
 
