@@ -77,7 +77,7 @@ public static partial class Cenas
 		duende.animController = elfo.AddComponent<Animator>();
 		duende.duendePlayer = elfo;
 		duende.gameController = gc;
-		duende.segundosRisada = 4.5f; // ContagemRiso ignores it
+		duende.segundosRisada = 4.5f; // the laugh's length
 		duende.poolDuende = new Transform[5];
 		for (int i = 0; i < 5; i++)
 		{
@@ -133,8 +133,8 @@ public static partial class Cenas
 		PepitaPoolFever f = chuva.AddComponent<PepitaPoolFever>();
 		f.posInicial = new Vector3(0, 7, 1); // just above the screen
 		f.pepitasPorTempo = 4;
-		// The ring of 90 slots reads index 90 once, so 91 nuggets.
-		for (int i = 0; i < 91; i++) Obj("Pepita" + i, chuva.transform, 0, 7).AddComponent<SpriteRenderer>().sprite = Arte("PepitaFever");
+		// The ring of 90 slots.
+		for (int i = 0; i < 90; i++) Obj("Pepita" + i, chuva.transform, 0, 7).AddComponent<SpriteRenderer>().sprite = Arte("PepitaFever");
 		gc.pepitaPoolFeverGB = chuva;
 
 		GameObject pepita = Obj("PepitaLancada");

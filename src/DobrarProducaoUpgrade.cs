@@ -50,6 +50,8 @@ public class DobrarProducaoUpgrade : MonoBehaviour {
 	void OnEnable(){
 
 		StartCoroutine (EscreveTempoRestante());
+		// Deactivation stopped the expiry check too, so a boost still running ends on time.
+		StartCoroutine ("VerificaTermino");
 
 	}
 

@@ -102,7 +102,7 @@ public class DuendeBehaviour : MonoBehaviour
                 // is 6 to 11 and never 12.
                 int randomHora = UnityEngine.Random.Range(horasFixas[i], horasFixas[i + 1]);
 
-                int randomMin = UnityEngine.Random.Range(59, 1);
+                int randomMin = UnityEngine.Random.Range(0, 60);
 
                 DateTime temp = new DateTime(inicio.Year, inicio.Month, inicio.Day, randomHora, randomMin, 0);
 
@@ -171,8 +171,9 @@ public class DuendeBehaviour : MonoBehaviour
                     }
                 }
 
-                ResetHorasDuende();
+                // The new schedule starts at its first slot, as the reset leaves it.
                 indiceDuende += 1;
+                ResetHorasDuende();
             }
             else if (calculo.TotalHours <= 24)
             {
@@ -553,10 +554,10 @@ public class DuendeBehaviour : MonoBehaviour
 
         SoundsBehaviour.instance.PlaySomDuendeRindo();
 
-        // The laugh lasts three waits of 1.6 s, 4.8 s in all, then walking starts.
+        // The laugh lasts the given seconds, in three equal waits, then walking starts.
         for (int i = 0; i < 3; i++)
         {
-            yield return new WaitForSeconds(1.6f);
+            yield return new WaitForSeconds(seconds / 3f);
         }
 
         SoundsBehaviour.instance.PausaSomDuendeRindo();

@@ -135,7 +135,9 @@ public class EntregadorMiner : MonoBehaviour {
                     listaAtivos.Remove(listaAtivos[0]);
                     AjustaIndices();
                     clicks++;
-                    // Started by name so that ConfereClick can stop it by name.
+                    // Restarts the slide by name, as ConfereClick does, so it aims at the new
+                    // offset, not the stale one of a slide still running.
+                    StopCoroutine("AtualizaCarros");
                     StartCoroutine("AtualizaCarros");
                     if (!contando && !GameController.controllerScript.tutorial)
                     {

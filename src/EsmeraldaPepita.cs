@@ -177,6 +177,8 @@ public class EsmeraldaPepita : MonoBehaviour {
                 if (DateTime.Compare(horasEsmeralda[i], agora) > 0)
                 {
                     indiceEsmeralda = i;
+                    // One polling loop at a time: the one running is replaced, not joined.
+                    StopCoroutine("CheckEsmeraldaTempo");
                     StartCoroutine("CheckEsmeraldaTempo");
                     break;
                 }
@@ -201,6 +203,7 @@ public class EsmeraldaPepita : MonoBehaviour {
                 if (DateTime.Compare(horasPepitas[i], agora) > 0)
                 {
                     indicePepita = i;
+                    StopCoroutine("CheckPepitaTempo");
                     StartCoroutine("CheckPepitaTempo");
                     break;
                 }
@@ -375,11 +378,13 @@ public class EsmeraldaPepita : MonoBehaviour {
         {
             yield return new WaitForSeconds(20.0f);
 
-            // Within the window, a passed time triggers the prop (none after the day's last one).
-            // After the window, everything is rescheduled.
+            // Within the window, a passed time triggers the prop (none after the day's last one),
+            // once play is on: out of play a check would only queue another PropDelay. After the
+            // window, everything is rescheduled.
             if (DateTime.Compare(DateTime.Now, horaRelativaEsmeralda.AddHours(24)) < 0)
             {
-                if (indiceEsmeralda < horasEsmeralda.Length && DateTime.Compare(DateTime.Now, horasEsmeralda[indiceEsmeralda]) > 0)
+                if (indiceEsmeralda < horasEsmeralda.Length && DateTime.Compare(DateTime.Now, horasEsmeralda[indiceEsmeralda]) > 0
+                    && GameController.controllerScript.GetGameState() == GameStates.INGAME)
                     AtivaProp(true);
             }
             else
@@ -399,7 +404,8 @@ public class EsmeraldaPepita : MonoBehaviour {
 
             if (DateTime.Compare(DateTime.Now, horaRelativaPepita.AddHours(24)) < 0)
             {
-                if (indicePepita < horasPepitas.Length && DateTime.Compare(DateTime.Now, horasPepitas[indicePepita]) > 0)
+                if (indicePepita < horasPepitas.Length && DateTime.Compare(DateTime.Now, horasPepitas[indicePepita]) > 0
+                    && GameController.controllerScript.GetGameState() == GameStates.INGAME)
                     AtivaProp(false);
             }
             else

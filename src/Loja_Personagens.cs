@@ -97,8 +97,9 @@ public class Loja_Personagens : MonoBehaviour
                             random = Random.Range(0, 1);
                         }
                         DesativaTodosAds();
+                        // AtivaAdIndice keeps the index only for a button it shows, so a later
+                        // open draws again.
                         AtivaAdIndice(random);
-                        this.indiceAd = random;
                     }
                     else
                     {
@@ -804,7 +805,6 @@ public class Loja_Personagens : MonoBehaviour
             {
                 int randomInd = Random.Range(0, tamanhoArray);
                 AtivaAdIndice(randomInd);
-                this.indiceAd = randomInd;
             }
             else
             {
@@ -814,8 +814,7 @@ public class Loja_Personagens : MonoBehaviour
                 if (maiorTres >= 35)
                 {
                     // With a negative start this can return a negative index, which AtivaAdIndice
-                    // ignores. indiceAd is only set inside AtivaAdIndice for indices greater than
-                    // 0.
+                    // ignores. indiceAd is only set inside AtivaAdIndice, for a button it shows.
                     int randomInd = Random.Range(levelPlayerBrand - 5, levelPlayerBrand);
                     AtivaAdIndice(randomInd);
                 }
@@ -823,7 +822,6 @@ public class Loja_Personagens : MonoBehaviour
                 {
                     int randomInd = Random.Range(0, (levelPlayerBrand - 5));
                     AtivaAdIndice(randomInd);
-                    this.indiceAd = randomInd;
                 }
             }
             

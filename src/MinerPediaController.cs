@@ -86,7 +86,8 @@ public class MinerPediaController : MonoBehaviour {
         }
         else
         {
-            allMiners.localPosition = startPosPai;
+            // The first enable keeps the grid's starting position for the later ones.
+            startPosPai = allMiners.localPosition;
             inicial = false;
         }
     }
@@ -325,30 +326,35 @@ public class MinerPediaController : MonoBehaviour {
 
         else if(indiceAtual != 0)
             {
-                // These near-start cases set the sprite but not the colour, so the previous tint
-                // stays.
+                // Near the start, colours are copied from the grid cards, as at the far end.
                 if(indiceAtual == 1)
                 {
                     passado[0].gameObject.SetActive(true);
                     passado[0].sprite = todosPlayers[0].sprite;
+                    passado[0].color = todosPlayers[0].color;
                 }
 
                 else if(indiceAtual == 2)
             {
                 passado[0].gameObject.SetActive(true);
                 passado[0].sprite = todosPlayers[1].sprite;
+                passado[0].color = todosPlayers[1].color;
                 passado[1].gameObject.SetActive(true);
                 passado[1].sprite = todosPlayers[0].sprite;
+                passado[1].color = todosPlayers[0].color;
             }
 
             else if(indiceAtual == 3)
             {
                 passado[0].gameObject.SetActive(true);
                 passado[0].sprite = todosPlayers[2].sprite;
+                passado[0].color = todosPlayers[2].color;
                 passado[1].gameObject.SetActive(true);
                 passado[1].sprite = todosPlayers[1].sprite;
+                passado[1].color = todosPlayers[1].color;
                 passado[2].gameObject.SetActive(true);
                 passado[2].sprite = todosPlayers[0].sprite;
+                passado[2].color = todosPlayers[0].color;
             }
         }
 

@@ -130,13 +130,12 @@ public class PepitaPoolFever : MonoBehaviour {
 		Vector3 rotEuler = Vector3.zero;
 		rotEuler.z = rotRandomRange;
 
-		// Ring of 90 slots, so at least 90 children are needed. Index 89 is placed before the
-		// index becomes 90, and the next call wraps back to 0. Scale and rotation apply to the
-		// index after the increment, so they land on the next nugget rather than the one just
-		// placed.
+		// Ring of 90 slots, so at least 90 children are needed: after index 89 the index wraps
+		// back to 0. Scale and rotation apply to the index after the increment, so they land on
+		// the next nugget rather than the one just placed.
 		if (indicePepita < 90) {		
 			filhosPepita [indicePepita].transform.position = posX;
-			indicePepita++;
+			indicePepita = (indicePepita + 1) % 90;
 		} else {
 			indicePepita = 0;
 			filhosPepita [indicePepita].transform.position = posX;

@@ -671,13 +671,14 @@ public class PersonagensBehaviour : MonoBehaviour {
 	public void PararTudo()
 	{
 		contador = 0f;
-		inicioCont = false;	//LADO MINERADOR
 		novoTempoMineracao = false;
 		boolAnimacaoVoltar = false;
 		velocidadeVolta = 2f;
 		MultiplicarAnimacao(1f);
 		AnimarMinerando(false);
 		AnimarAndando(true);
+		// After AnimarAndando, which starts the count again.
+		inicioCont = false;	//LADO MINERADOR
 	}
 
 	public void TocaSom() {

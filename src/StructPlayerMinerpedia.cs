@@ -43,9 +43,9 @@ public class StructPlayerMinerpedia : MonoBehaviour
 
     /// <summary>
     /// indice is a catalogue position: male miners use it as it is, female miners subtract 24 to
-    /// index their own discovery array.
+    /// index their own discovery array. A failure is retried once (repetir).
     /// </summary>
-    public void AtualizaCard(int indice, Personagem_Individual player, bool masc)
+    public void AtualizaCard(int indice, Personagem_Individual player, bool masc, bool repetir = true)
     {
         EncontraVariaveis();
         _name = player.nome;
@@ -87,18 +87,18 @@ public class StructPlayerMinerpedia : MonoBehaviour
                 imagem.color = Color.white;
                 fundo.Find("Atual").gameObject.GetComponent<Image>().color = Color.white;
                 _animator.runtimeAnimatorController = GameController.controllerScript.GetAnimatorLoader(player.caminho_Animator);
-                // A coroutine from an earlier call is not stopped first, so calling this again on
-                // a discovered card can queue more triggers.
+                // The animation of the entry shown before on this card (a god's loops) stops first.
+                StopAllCoroutines();
                 StartCoroutine(AnimaMinerAtual());
             }
             catch
             {
 
-                // On any failure the UI references are looked up again and the whole update is
-                // retried. If the failure comes again the calls keep going until the stack
-                // overflows.
+                // On a failure the UI references are looked up again and the whole update is
+                // retried once; a failure that comes again leaves the card as it is.
                 EncontraVariaveis();
-                AtualizaCard(indice, player, masc);
+                if (repetir)
+                    AtualizaCard(indice, player, masc, false);
             }
         }
         else
@@ -127,16 +127,18 @@ public class StructPlayerMinerpedia : MonoBehaviour
             catch
             {
                 EncontraVariaveis();
-                AtualizaCard(indice, player, masc);
+                if (repetir)
+                    AtualizaCard(indice, player, masc, false);
             }
         }
     }
     /// <summary>
-    /// indiceGod is a catalogue position; gods start at 48, so 48 maps to godsPrefab[0].
+    /// indiceGod is a catalogue position; gods start at 48, so 48 maps to godsPrefab[0]. A
+    /// failure is retried once (repetir).
     /// </summary>
-    public void AtualizaCard(int indiceGod)
+    public void AtualizaCard(int indiceGod, bool repetir = true)
     {
-        // Changed before the retry in the catch, so a retry subtracts 48 a second time.
+        // Changed here, so the retry in the catch passes the catalogue position back.
         indiceGod -= 48;
         EncontraVariaveis();
         descricao.text = string.Empty;
@@ -161,14 +163,16 @@ public class StructPlayerMinerpedia : MonoBehaviour
                 fundo.Find("Atual").gameObject.GetComponent<Image>().color = Color.white;
                 _animator.runtimeAnimatorController = god.GetComponent<Animator>().runtimeAnimatorController;
                 // Loops for as long as this card lives, until StopAllCoroutines runs or the object
-                // is disabled.
+                // is disabled; the loop of an earlier call stops first.
+                StopAllCoroutines();
                 StartCoroutine(AnimaGodAtual());
             }
             catch
             {
 
                 EncontraVariaveis();
-                AtualizaCard(indiceGod);
+                if (repetir)
+                    AtualizaCard(indiceGod + 48, false);
             }
         }
         else
@@ -194,7 +198,8 @@ public class StructPlayerMinerpedia : MonoBehaviour
             catch
             {
                 EncontraVariaveis();
-                AtualizaCard(indiceGod);
+                if (repetir)
+                    AtualizaCard(indiceGod + 48, false);
             }
         }
     }

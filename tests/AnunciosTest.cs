@@ -29,7 +29,22 @@ public class AnunciosTest
 	public void VideoDeMineiroEntregaOMineiroEMostraBoa()
 	{
 		Jogo.SemTutorial();
+		// At level 6 (two miner cards) the shop's first opening draws card 0, which gets no offer;
+		// a later opening, with an offer due, puts one on a card.
+		Cenas.gc.levelNewPlayer = 6;
+		SaveLoad.saveLoadScript.Save();
+		Jogo.Reabrir();
+		Host.Run(2);
 		LimpaRegistros();
+		PlayVideoZoneButton.adScript.horasAds = new[] { DateTime.Now };
+		bool oferta = false;
+		for (int i = 0; i < 6 && !oferta; i++)
+		{
+			Jogo.Comando("click BotaoContrate");
+			oferta = Cenas.lojaPersonagens.todosCards.Any(c => c != null && c.transform.Find("Ads").gameObject.activeSelf);
+			Jogo.Comando("click Fechar_Personagens");
+		}
+		Assert.True(oferta);
 		int antes = Cenas.globais.GetPlayersInPool(0);
 
 		// The listener of a card's "Ads" button (Loja_Personagens.AdCompraPlayer) for miner 0.

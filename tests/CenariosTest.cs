@@ -105,6 +105,9 @@ public class CenariosTest
 		Assert.Equal(" 2.0  Ouros/seg.", Cenas.ui.texto_GPS.text);
 		Assert.True(gc.pepitaPoolFeverGB.activeSelf);
 		Assert.InRange(Cenas.ui.PowerBar.fillAmount, 0.5f, 0.99f);
+		// The shower goes round its ring of 90 nuggets and on.
+		Host.Run(3);
+		Assert.InRange(PepitaPoolFever.instance.indicePepita, 1, 89);
 		// A merge during fever does not count for the next one.
 		gc.AddNumeroMergesFeitos(1);
 		Host.Run(gc.tempoPowerFever);

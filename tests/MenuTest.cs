@@ -87,6 +87,10 @@ public class MenuTest
 		Jogo.Comando("click SetaDireita");
 		Assert.Equal("Nome:\n??????", nome.text);
 		Assert.Equal("??????", descricao.text);
+		// Back from card 3 to card 2, the strip of earlier cards shows card 1 as known.
+		Jogo.Comando("click SetaDireita");
+		Jogo.Comando("click SetaEsquerda");
+		Assert.Equal(Color.white, Cenas.minerpedia.passado[0].color);
 		Jogo.Comando("click VoltarMenu");
 		Assert.False(Cenas.minerpedia.paiIndividual.activeSelf);
 		// A god's card (slot 48 on) opens too.

@@ -35,6 +35,18 @@ public class MineirosTest
 		Assert.Equal(9, e.listaAtivos.Count);
 		Assert.NotEqual(Vector3.zero, Cenas.ui.spriteCarrinho.transform.localPosition);
 
+		// The automatic release (upgrade card 10) comes due while a tapped cart's queue still slides:
+		// the queue ends two slots down.
+		float fila0 = e.allCars.localPosition.y;
+		e.liberacaoAutomatica = true;
+		e.contador = e.segundosLiberacao;
+		Jogo.Comando("tap 3.1 -3");
+		Host.Run(3);
+		Assert.Equal(7, e.listaAtivos.Count);
+		Assert.Equal(fila0 - 2 * e.espacamento, e.allCars.localPosition.y, 0.2f);
+		e.liberacaoAutomatica = false;
+		Host.Run(25);
+
 		// With pool 0 full a tap shows "no space" and releases nothing.
 		while (GameGlobals.globalScript.GetPlayersInPool(0) < GameGlobals.globalScript.GetNumeroPlayerPorPool())
 			GameController.controllerScript.EntregaMiner(0);
