@@ -807,7 +807,7 @@ public class GameController : MonoBehaviour
 					}
 					else if (newPosition.x < posAntigaPlayer.x)
 					{
-						if (newPosition.x - posAntigaPlayer.x < 0.25f)
+						if (newPosition.x - posAntigaPlayer.x < -0.25f)
 						{
 							PersonagensScript.Flip(false);
 						}
@@ -870,7 +870,7 @@ public class GameController : MonoBehaviour
 						}
 						else if (newPosition.x < posAntigaPlayer.x)
 						{
-							if (newPosition.x - posAntigaPlayer.x < 0.25f)
+							if (newPosition.x - posAntigaPlayer.x < -0.25f)
 							{
 								PersonagensScript.Flip(false);
 							}
@@ -1921,7 +1921,7 @@ public class GameController : MonoBehaviour
 		destino1.y += altura;
 		float vezesRotacao = 200f;
 		int randomRotacao = UnityEngine.Random.Range(0, 2);
-		if (random == 0)
+		if (randomRotacao == 0)
 		{
 			vezesRotacao *= -1f;
 		}
@@ -2039,6 +2039,9 @@ public class GameController : MonoBehaviour
 		if (GetCenarioAtual() != 0 && gameStates == GameStates.INGAME && !GetMovendoCenario() && !POPUPManager.instance.PopUpAtivo)
 		{
 			SoundsBehaviour.instance.PlaySomClickIcon();
+			// As in MudaCenario, MOVENDO blocks other scene moves and the INGAME input until
+			// TrocaCenarioAteTopo puts the state back.
+			gameStates = GameStates.MOVENDO;
 			StartCoroutine(TrocaCenarioAteTopo());
 		}
 	}

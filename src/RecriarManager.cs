@@ -18,6 +18,7 @@ public class RecriarManager : MonoBehaviour {
 			instance = this;
 		} else {
 			Destroy (gameObject);
+			return;
 		}
 
         _audio = GetComponent<AudioSource>();
@@ -30,15 +31,14 @@ public class RecriarManager : MonoBehaviour {
 	void Update () {
 		if (contador < tempoMusica) {
 			contador += Time.deltaTime;
-	
-			// With allowSceneActivation false, progress stops at 0.9, so 0.9 means loading is
-			// done. The world is rebuilt before activation, and this check runs only while
-			// contador is under tempoMusica.
-			if (sync != null && sync.progress >= .9f) {
-				SaveLoad.saveLoadScript.RecriarUniverso ();
-				sync.allowSceneActivation = true;
-			}
 		} else{
+		}
+
+		// With allowSceneActivation false, progress stops at 0.9, so 0.9 means loading is
+		// done, however long it took. The world is rebuilt once, just before activation.
+		if (sync != null && sync.progress >= .9f && !sync.allowSceneActivation) {
+			SaveLoad.saveLoadScript.RecriarUniverso ();
+			sync.allowSceneActivation = true;
 		}
 		
 		// When the first clip ends, sons[1] plays and the fade hides. When that clip ends, the

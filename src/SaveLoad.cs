@@ -219,7 +219,7 @@ public class SaveLoad : MonoBehaviour {
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Open(Application.persistentDataPath + "/saveFile.GME", FileMode.Open);
+                using FileStream file = File.Open(Application.persistentDataPath + "/saveFile.GME", FileMode.Open);
                 SaveManager saveManager = (SaveManager)bf.Deserialize(file);
                 file.Close();
 
@@ -454,7 +454,7 @@ public class SaveLoad : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/saveFile.GME"))
         {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Open(Application.persistentDataPath + "/saveFile.GME", FileMode.Open);
+                using FileStream file = File.Open(Application.persistentDataPath + "/saveFile.GME", FileMode.Open);
                 SaveManager saveManager = (SaveManager)bf.Deserialize(file);
                 file.Close();
 
@@ -472,7 +472,7 @@ public class SaveLoad : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/statusFile.GME"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
             StatusManager statusManager = (StatusManager)bf.Deserialize(file);
             file.Close();
 
@@ -491,7 +491,7 @@ public class SaveLoad : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/statusFile.GME"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
             StatusManager statusManager = (StatusManager)bf.Deserialize(file);
             file.Close();
 
@@ -508,7 +508,7 @@ public class SaveLoad : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/statusFile.GME"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
             StatusManager statusManager = (StatusManager)bf.Deserialize(file);
             file.Close();
 
@@ -524,7 +524,7 @@ public class SaveLoad : MonoBehaviour {
         if (File.Exists(Application.persistentDataPath + "/statusFile.GME"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
+            using FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
             StatusManager statusManager = (StatusManager)bf.Deserialize(file);
             file.Close();
 
@@ -669,7 +669,7 @@ public class SaveLoad : MonoBehaviour {
             try
             {
                 BinaryFormatter bf = new BinaryFormatter();
-                FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
+                using FileStream file = File.Open(Application.persistentDataPath + "/statusFile.GME", FileMode.Open);
                 StatusManager statusManager = (StatusManager)bf.Deserialize(file);
                 file.Close();
 
@@ -974,6 +974,9 @@ public class SaveLoad : MonoBehaviour {
         }
         else
         {
+            // A save that never loads is dropped, as recreating the universe drops it, so the
+            // next start is a new game with what the status file keeps.
+            RecriarUniverso();
             Application.Quit();
         }
     }

@@ -361,12 +361,12 @@ public class UIBehaviour : MonoBehaviour {
             contadorTemp += Time.deltaTime;
             if(Input.GetMouseButtonDown(0)) {
                 globalsBehaviour.AddGold(tempGPS);
-                // A second tap within 0.15 s of the previous one asks for the faster animation
-                // first, but the 0.2 call right after overrides it in the same frame.
+                // A second tap within 0.15 s of the previous one asks for the faster animation.
                 if (contadorTemp < 0.15f && Input.GetMouseButtonDown(0) == true) {
                     AnimaMinerandoNovoPlayer(true, 0.5f);
+                } else {
+                    AnimaMinerandoNovoPlayer(true, 0.2f);
                 }
-                AnimaMinerandoNovoPlayer(true, 0.2f);
                 contadorTemp = 0f;
             }else if(contadorTemp > 0.25f) {
                 AnimaMinerandoNovoPlayer(false, 1);

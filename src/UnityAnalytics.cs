@@ -84,8 +84,10 @@ public class UnityAnalytics : MonoBehaviour {
 	}
 
 	public void AddEventoCompraDobrarProducao(int horas){
-		_comprasProducao["Horas"] = horas.ToString();
-		Analytics.CustomEvent("Dobrar Producao", _comprasProducao);
+		if (Application.platform != RuntimePlatform.WindowsEditor){
+			_comprasProducao["Horas"] = horas.ToString();
+			Analytics.CustomEvent("Dobrar Producao", _comprasProducao);
+		}
 	}
 
 	public void AddEventoTrocaSexo(string sexoAtual){

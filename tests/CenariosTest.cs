@@ -48,6 +48,8 @@ public class CenariosTest
 		Host.Run(2);
 		Assert.Equal(1, gc.GetCenarioAtual());
 		Jogo.Comando("click BotaoTopo");
+		// A scene move asked for during the jump (as UIBehaviour asks for a newly allowed scene) is refused.
+		gc.MudaCenario(true);
 		Host.Run(2);
 		Assert.Equal(0, gc.GetCenarioAtual());
 		Assert.True(Cenas.cenarios[0].activeSelf);

@@ -99,6 +99,8 @@ public class DeusesTest
 		Assert.NotSame(antes, GameController.controllerScript); // "Main" loaded again
 		Host.Run(8);
 		Assert.True(RecriarManager.instance == null);
+		// The new game's save, made once it has loaded, is kept.
+		Assert.True(File.Exists(Path.Combine(Jogo.Pasta, "saveFile.GME")));
 
 		Assert.False(GameController.controllerScript.temGod);
 		Assert.Equal(7, GameGlobals.globalScript.GetEsmeraldasTotal());
@@ -111,5 +113,12 @@ public class DeusesTest
 		Mineiros24(2);
 		Fundir();
 		Assert.NotEqual(antigo, Deus().indice);
+
+		// A track shorter than the fade and the load: the new universe still comes.
+		GameGlobals.globalScript.recriarPrefab.GetComponent<RecriarManager>().tempoMusica = 1f;
+		GameGlobals.globalScript.RecriarUniverso();
+		antes = GameController.controllerScript;
+		Host.Run(4);
+		Assert.NotSame(antes, GameController.controllerScript);
 	}
 }

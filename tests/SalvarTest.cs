@@ -52,11 +52,17 @@ public class SalvarTest
 		Assert.False(GameController.controllerScript.tutorial);
 		Assert.False(GameGlobals.globalScript.loading);
 
-		// A save file that cannot be read: Load retries three times, then the game quits.
+		// A save file that cannot be read: Load retries three times, then the game drops it and
+		// quits; the next start is a new game with the emeralds the status file keeps.
 		File.WriteAllText(Path.Combine(Jogo.Pasta, "saveFile.GME"), "x");
 		Jogo.Reabrir();
 		Host.Run(1);
 		Assert.True(Host.QuitRequested);
+		Jogo.Reabrir();
+		Host.Run(2);
+		Assert.False(Host.QuitRequested);
+		Assert.Equal(3000, GameGlobals.globalScript.GetGoldTotal(), 0);
+		Assert.Equal(7, GameGlobals.globalScript.GetEsmeraldasTotal());
 	}
 
 	[Fact]
