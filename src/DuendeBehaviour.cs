@@ -171,8 +171,7 @@ public class DuendeBehaviour : MonoBehaviour
                     }
                 }
 
-                // The new schedule starts at its first slot, as the reset leaves it.
-                indiceDuende += 1;
+                // The reset starts the new schedule at its first slot (index 0).
                 ResetHorasDuende();
             }
             else if (calculo.TotalHours <= 24)

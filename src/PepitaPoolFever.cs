@@ -133,13 +133,8 @@ public class PepitaPoolFever : MonoBehaviour {
 		// Ring of 90 slots, so at least 90 children are needed: after index 89 the index wraps
 		// back to 0. Scale and rotation apply to the index after the increment, so they land on
 		// the next nugget rather than the one just placed.
-		if (indicePepita < 90) {		
-			filhosPepita [indicePepita].transform.position = posX;
-			indicePepita = (indicePepita + 1) % 90;
-		} else {
-			indicePepita = 0;
-			filhosPepita [indicePepita].transform.position = posX;
-		}
+		filhosPepita [indicePepita].transform.position = posX;
+		indicePepita = (indicePepita + 1) % 90;
 
 		filhosPepita[indicePepita].transform.localScale = scaleRandom;
 		filhosPepita [indicePepita].transform.eulerAngles = rotEuler;
